@@ -1,0 +1,140 @@
+using UnityEngine;
+
+/// <summary>
+/// Turret that tracks planes and fires a three-bullet spread every 0.7 seconds.
+/// </summary>
+public class AutoTurret : MonoBehaviour {
+
+	public GameObject CannonBarrel;
+	public GameObject RotatePoint;
+	public float BarrelAngle;
+	
+	public bool IsMovingLeft;
+	public bool IsMovingRight;
+	
+	public GameObject Bullet;
+
+	public bool CanShoot = false;
+	float period;
+	
+	float thisrotang;
+	float subrot;
+	Collider thishit;
+	float initializationTime;
+
+	public AudioClip ShootSound;
+
+	
+	void Start () {
+		initializationTime = Time.timeSinceLevelLoad; //get current time
+		period = Time.time;
+		InvokeRepeating("FindObjectsNearby",0,0.3f);
+
+
+	}
+	
+	void FindObjectsNearby() {
+		// Uses the same layer mask as the flak gun, so layers 0 and 2.
+		Collider[] hitColliders = Physics.OverlapSphere(transform.position,120,5);
+		foreach (Collider hit in hitColliders) {
+			
+			
+			
+			// Unlike the flak gun it also matches a plane placed in the scene, "AirPlane", but not
+			// jets.
+			if (hit.name == "AirPlane" || hit.name == "AirPlane(Clone)") {
+				
+				Vector3 rotDelta = hit.transform.position - CannonBarrel.transform.position;
+				float zRot = Mathf.Atan2 (rotDelta.y, rotDelta.x) * Mathf.Rad2Deg; //convert angle to degrees
+				subrot = zRot-90f + Random.Range(-2f,2f);
+				
+				
+				thisrotang = Mathf.Clamp (subrot,-69f,89f);
+				
+				thishit = hit;
+				
+			} else {
+				
+			}
+		}
+	}
+	
+	void Update () {
+		Debug.Log ("Angle: " + thisrotang);
+		// Nothing sets CanShoot back to false, so once the angle has been in range the turret
+		// keeps firing even after the target is gone.
+		if (thisrotang < 85f && thisrotang > -85) {
+
+			// The barrel spins about an axis built from the angle, at 5° per second, rather than
+			// moving toward a target angle.
+			CannonBarrel.transform.RotateAround(RotatePoint.transform.position,new Vector3(0,0,subrot), 5 * Time.deltaTime);
+
+			
+			CanShoot = true;
+		}
+		
+		if (CanShoot) {
+			// period holds the next allowed shot time, capping fire at one volley every 0.7 s.
+			if(Time.time > period) {
+				period = Time.time+0.7f;
+				Shoot ();
+			}
+		}
+		
+		BarrelAngle = CannonBarrel.transform.rotation.eulerAngles.z;
+	}
+	
+	
+	public void RotateOnAngle(float amount) {
+		CannonBarrel.transform.eulerAngles = new Vector3(0,0,amount);
+	}
+	
+	public void StopAllRotate() {
+		IsMovingLeft = false;
+		IsMovingRight = false;
+	}
+	
+	public void RotateLeft() {
+		IsMovingLeft = true;
+	}
+	
+	public void RotateRight() {
+		IsMovingRight = true;
+	}
+	
+	
+	
+	/// <summary>
+	/// Three bullets side by side, 2 units apart on x, with one sound for the volley.
+	/// </summary>
+	public void Shoot() {
+		//clone bullet
+		ShootBarrel (2.0f);
+		ShootBarrel (0f);
+		ShootBarrel (-2.0f);
+
+		AudioSource.PlayClipAtPoint(ShootSound,CannonBarrel.transform.position);
+
+	}
+
+	void ShootBarrel(float num) {
+		GameObject newobj;
+		if (PlayerPrefs.GetInt ("Multiplayer") == 1) {
+			
+			newobj = PhotonNetwork.Instantiate ("FlakBullet", Vector3.zero, Quaternion.identity, 0);
+			
+		} else {
+			newobj = Instantiate(Resources.Load("FlakBullet")) as GameObject;
+		}
+		
+		//clone shoot
+		
+		newobj.transform.rotation = CannonBarrel.transform.rotation;
+		newobj.transform.position = new Vector3(CannonBarrel.transform.position.x + num,CannonBarrel.transform.position.y,CannonBarrel.transform.position.z); 
+		
+		
+		//bullet rigid
+		newobj.GetComponent<Rigidbody>().velocity = CannonBarrel.transform.TransformDirection(new Vector3(0,35,0));
+	}
+	
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Projectile that points along its flight, explodes on contact, and removes itself after 20 s.
+/// </summary>
+public class Bullet : MonoBehaviour {
+
+	public int DoAbleDamage;
+
+	public AudioClip ExplosionSound;
+	public GameObject postSmoke;
+
+	public bool IsMine = false;
+	public bool IsAI = false; //if AI bullet, for singleplayer mode
+
+	public bool StillActive = true;
+
+	void Start()
+	{
+		Destroy(this.gameObject,20f); //timeout 20 seconds and destroy self, stop infinite bullets
+	}
+
+	void Update(){
+		// Aligns the sprite's up with the velocity so the shell points the way it travels.
+		transform.up = GetComponent<Rigidbody>().velocity;
+	}
+
+	public void BlowUp()
+	{
+		StartCoroutine (StartBlowUp ());
+	}
+
+	/// <summary>
+	/// BlowUp waits 0.7 s before the explosion, and StillActive stays true until then.
+	/// </summary>
+	IEnumerator StartBlowUp() {
+		yield return new WaitForSeconds(0.7f);
+
+		StillActive = false;
+		GameObject thisbullet = Instantiate(Resources.Load("BasicExplosion")) as GameObject;
+
+		thisbullet.transform.position = gameObject.transform.position;		
+		
+		AudioSource.PlayClipAtPoint(ExplosionSound,thisbullet.transform.position);
+
+		thisbullet.isStatic = true;
+
+		Destroy (gameObject); 
+
+
+
+
+	}
+
+
+	void OnCollisionEnter( Collision collision ) { //when collide with another object
+		ContactPoint contact = collision.contacts [0];
+		GameObject explosion = Instantiate(Resources.Load("BasicExplosion")) as GameObject;
+		explosion.transform.position = contact.point;
+		explosion.isStatic = true;
+
+		AudioSource.PlayClipAtPoint(ExplosionSound,explosion.transform.position);
+
+
+
+		// Damage applies only to objects with Health; anything else just gets the explosion and
+		// smoke.
+		if (collision.gameObject.GetComponent<Health> () != null) { //only do damage to ones with health
+			collision.gameObject.GetComponent<Health>().DoDamage(DoAbleDamage); 
+		}
+
+		GameObject hasSmoke = (GameObject) Instantiate (postSmoke);
+		hasSmoke.transform.position = contact.point;
+		hasSmoke.isStatic = true;
+		Destroy (gameObject);
+	}
+
+
+
+}

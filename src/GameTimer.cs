@@ -1,0 +1,16 @@
+using System.Collections;
+
+internal static class GameTimer
+{
+    static double gameTimeElapsed;
+    public static IEnumerator Wait(double seconds)
+    {
+        // Zero or negative seconds finishes without yielding a frame.
+        var releaseTime = gameTimeElapsed + seconds;
+
+        while (gameTimeElapsed < releaseTime)
+        {
+            yield return null;
+        }
+    }
+}
