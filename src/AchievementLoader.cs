@@ -22,7 +22,7 @@ public class AchievementLoader : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
-		MyCoins = PlayerPrefs.GetInt("MyCoins");
+		MyCoins = PlayerPrefs.GetInt("Coins");
 		MaxLevel = PlayerPrefs.GetInt("MaxLevel");
 
 		Wins = PlayerPrefs.GetInt("PlayerWins");

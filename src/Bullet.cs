@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Projectile that points along its flight, explodes on contact, and removes itself after 20 s.
+/// Projectile that points along its flight (AutoRotate), explodes on contact (ExplodeOnHit), and
+/// removes itself after 20 s.
 /// </summary>
 public class Bullet : MonoBehaviour {
 
@@ -16,6 +17,9 @@ public class Bullet : MonoBehaviour {
 
 	public bool StillActive = true;
 
+	public bool AutoRotate = true;
+	public bool ExplodeOnHit = true;
+
 	void Start()
 	{
 		Destroy(this.gameObject,20f); //timeout 20 seconds and destroy self, stop infinite bullets
@@ -23,7 +27,8 @@ public class Bullet : MonoBehaviour {
 
 	void Update(){
 		// Aligns the sprite's up with the velocity so the shell points the way it travels.
-		transform.up = GetComponent<Rigidbody>().velocity;
+		if (AutoRotate)
+			transform.up = GetComponent<Rigidbody>().velocity;
 	}
 
 	public void BlowUp()
@@ -55,6 +60,8 @@ public class Bullet : MonoBehaviour {
 
 
 	void OnCollisionEnter( Collision collision ) { //when collide with another object
+		if (!ExplodeOnHit)
+			return;
 		ContactPoint contact = collision.contacts [0];
 		GameObject explosion = Instantiate(Resources.Load("BasicExplosion")) as GameObject;
 		explosion.transform.position = contact.point;
@@ -68,6 +75,11 @@ public class Bullet : MonoBehaviour {
 		// smoke.
 		if (collision.gameObject.GetComponent<Health> () != null) { //only do damage to ones with health
 			collision.gameObject.GetComponent<Health>().DoDamage(DoAbleDamage); 
+		}
+
+		// An EMP bomb pauses the power generator it hits.
+		if (gameObject.name == "EMPBomb(Clone)" && collision.gameObject.GetComponent<PowerGen>() != null) {
+			collision.gameObject.GetComponent<PowerGen>().HitByEMP();
 		}
 
 		GameObject hasSmoke = (GameObject) Instantiate (postSmoke);

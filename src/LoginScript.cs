@@ -81,7 +81,7 @@ public class LoginScript : MonoBehaviour
             PhotonNetwork.playerName = username;
             NGUITools.SetActive(LogErrorMess, false);
             LoginWithPassButton.GetComponent<UIButton>().isEnabled = false;
-            DoUsernameLogin(username);
+            DoUsernameLogin(username, true);
         }
 
     }
@@ -123,8 +123,8 @@ public class LoginScript : MonoBehaviour
     #endregion
 
 
-    //logs in only with username using device ID
-    public void DoUsernameLogin(string username)
+    //logs in only with username using device ID; openTab shows the logged-in view once the server accepts the name
+    public void DoUsernameLogin(string username, bool openTab = false)
     {
 
         string simid = SystemInfo.deviceUniqueIdentifier;
@@ -136,10 +136,10 @@ public class LoginScript : MonoBehaviour
         wwwform.AddField("device", simid);
         wwwform.AddField("userid", PlayerPrefs.GetInt("UserID"));
         WWW www = new WWW(url, wwwform);
-        StartCoroutine(DoUsernameLoginAJAX(www));
+        StartCoroutine(DoUsernameLoginAJAX(www, openTab));
     }
 
-    private IEnumerator DoUsernameLoginAJAX(WWW wwwform)
+    private IEnumerator DoUsernameLoginAJAX(WWW wwwform, bool openTab)
     {
         yield return wwwform;
         //check for errors
@@ -188,6 +188,10 @@ public class LoginScript : MonoBehaviour
                 ResearchCoins.text = "" + coinsint;
 
                 PlayerPrefs.SetInt("Authenticated", 1);
+                if (openTab)
+                {
+                    GetComponent<SplashGUI>().LoginSuccess();
+                }
             }
             else
             {

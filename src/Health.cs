@@ -1,0 +1,31 @@
+using UnityEngine;
+
+//Attached to: every building, tower and aircraft that can be hit
+
+//Keeps the health of an object. The player's capital keeps the health bar in step; any other object that reaches 0 explodes,
+//except the main towers, whose 0 is read by PowerBars and the AI scripts to end the battle
+public class Health : MonoBehaviour {
+
+	public int TotalHealth = 100;
+	public bool IsOwner;
+
+	public void DoDamage(int amount) {
+		TotalHealth -= amount;
+	}
+
+	void Update () {
+		GameObject uiRoot = GameObject.Find("UI Root");
+		MasterGUI master = uiRoot == null ? null : uiRoot.GetComponent<MasterGUI>();
+
+		if(master != null && master.MyCapitalTower == gameObject)
+		{
+			uiRoot.GetComponent<PowerBars>().CurrentHealth = TotalHealth;
+		}
+		else if(TotalHealth <= 0 && gameObject.name.Replace("(Clone)", "") != "maintower")
+		{
+			GameObject explosion = Instantiate(Resources.Load("MediumExplosion")) as GameObject;
+			explosion.transform.position = transform.position;
+			Destroy(gameObject);
+		}
+	}
+}
