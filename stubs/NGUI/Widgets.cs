@@ -28,18 +28,21 @@ public class EventDelegate
 {
 	public delegate void Callback();
 	readonly Callback call;
+	readonly MonoBehaviour target;
+	readonly string methodName;
 
 	public EventDelegate(Callback call) { this.call = call; }
-	// Calls the named method of target, as a scene's binding does.
+	// Calls the named method of target, as a scene's binding does (a copied prefab calls its copy).
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
-		MethodInfo m = target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		call = () => m.Invoke(target, null);
+		this.target = target;
+		this.methodName = methodName;
 	}
 
 	public void Execute()
 	{
-		try { call(); }
+		if (call != null) { call(); return; }
+		try { target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, null); }
 		catch (TargetInvocationException e) { throw e.InnerException; }
 	}
 

@@ -192,10 +192,20 @@ namespace UnityEngine
 				else if (v is IList l && v.GetType().IsGenericType)
 				{
 					var n = (IList)Activator.CreateInstance(v.GetType());
-					foreach (object e in l) n.Add(e is Object eo && map.TryGetValue(eo, out Object me) ? me : e);
+					foreach (object e in l) n.Add(e is Object eo ? (map.TryGetValue(eo, out Object me) ? me : e) : CopyPlain(e, map));
 					f.SetValue(c, n);
 				}
 			}
+		}
+
+		// A plain object in a list (such as a button's callback) is copied, its references remapped.
+		static object CopyPlain(object e, Dictionary<Object, Object> map)
+		{
+			if (e == null || e is string || e.GetType().IsValueType) return e;
+			object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(e, null);
+			foreach (FieldInfo f in e.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (f.GetValue(copy) is Object o && map.TryGetValue(o, out Object m)) f.SetValue(copy, m);
+			return copy;
 		}
 
 		static IEnumerable<FieldInfo> Fields(Type t)
@@ -346,6 +356,15 @@ namespace UnityEngine
 			}
 			behaviours.RemoveAll(b => b.destroyed);
 			if (pendingLevel >= 0) LoadScene(pendingLevel);
+		}
+
+		/// <summary>Runs what another program does between frames (a tap, a call), as the engine runs a
+		/// script: an error is logged, and the destroys it asks for are carried out.</summary>
+		public static void Command(Action action)
+		{
+			try { action(); }
+			catch (Exception e) { Report(e is TargetInvocationException t ? t.InnerException : e, null, "command"); }
+			EndOfFrame();
 		}
 
 		public static void RunFor(float seconds)

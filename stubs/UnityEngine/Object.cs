@@ -44,6 +44,8 @@ namespace UnityEngine
 			Engine.destroyQueue.Add((obj, Engine.time + t));
 		}
 		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
+		public static T[] FindObjectsOfType<T>() where T : Component =>
+			Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
 	}
 
 	public sealed class GameObject : Object

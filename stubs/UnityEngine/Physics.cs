@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics, plain: bodies move by their velocity (and gravity), colliders are
 // axis-aligned boxes, and each frame both sides of a pair that has just begun to touch get
-// OnCollisionEnter / OnCollisionEnter2D / OnTriggerEnter once. Objects on the UI layer (5) take no
-// part, as NGUI's own camera keeps them apart.
+// OnCollisionEnter / OnCollisionEnter2D / OnTriggerEnter once, when at least one of them has a
+// body that is not kinematic. A body parented to another object rides with it. Objects on the UI
+// layer (5) take no part, as NGUI's own camera keeps them apart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,9 +32,20 @@ namespace UnityEngine
 		}
 	}
 
+	// Beside a Rigidbody it moves that same body.
 	public class Rigidbody2D : Component
 	{
-		public Vector2 velocity;
+		Vector2 ownVelocity;
+		public Vector2 velocity
+		{
+			get { Rigidbody rb = GetComponent<Rigidbody>(); return rb != null ? (Vector2)rb.velocity : ownVelocity; }
+			set
+			{
+				Rigidbody rb = GetComponent<Rigidbody>();
+				if (rb != null) rb.velocity = new Vector3(value.x, value.y, rb.velocity.z);
+				else ownVelocity = value;
+			}
+		}
 		public float gravityScale = 1;
 		public bool isKinematic;
 	}
@@ -145,7 +157,7 @@ namespace UnityEngine
 		internal static IEnumerable<Collider> Colliders() => Engine.objects.SelectMany(o => o.components.OfType<Collider>()).Where(Takes);
 		internal static IEnumerable<Collider2D> Colliders2D() => Engine.objects.SelectMany(o => o.components.OfType<Collider2D>()).Where(Takes);
 
-		static bool Moves(GameObject o) => o.components.Any(c => c is Rigidbody || c is Rigidbody2D);
+		static bool Moves(GameObject o) => o.components.Any(c => c is Rigidbody r && !r.isKinematic || c is Rigidbody2D r2 && !r2.isKinematic);
 
 		static bool Related(Transform a, Transform b)
 		{
@@ -159,7 +171,7 @@ namespace UnityEngine
 			float dt = Engine.Step;
 			foreach (GameObject o in Engine.objects.ToList())
 			{
-				if (!o.activeInHierarchy) continue;
+				if (!o.activeInHierarchy || o.transform.parent != null) continue;
 				foreach (Rigidbody rb in o.components.OfType<Rigidbody>())
 				{
 					if (rb.isKinematic) continue;
@@ -168,7 +180,7 @@ namespace UnityEngine
 				}
 				foreach (Rigidbody2D rb in o.components.OfType<Rigidbody2D>())
 				{
-					if (rb.isKinematic) continue;
+					if (rb.isKinematic || o.GetComponent<Rigidbody>() != null) continue;
 					rb.velocity += (Vector2)(gravity * (rb.gravityScale * dt));
 					o.transform.position += (Vector3)(rb.velocity * dt);
 				}

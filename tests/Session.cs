@@ -1,0 +1,65 @@
+// Plays the game through the start, as a player would, against its own server stand-in on a free
+// loopback port; PlayerPrefs go to a fresh file. Tests run one at a time: the engine is one.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+sealed class Session : IDisposable
+{
+	readonly GameServer.Server server;
+	readonly string prefs = Path.GetTempFileName();
+
+	public Session(string device = "device-1", int startCoins = 100, string version = "1.0", string player = null)
+	{
+		server = new GameServer.Server(version, startCoins);
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Start(0));
+		Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
+		Environment.SetEnvironmentVariable("GAME_DEVICE", device);
+		Environment.SetEnvironmentVariable("GAME_PLAYER", player);
+		File.Delete(prefs);
+		UnityEngine.Random.InitState(1);
+		Game.Start();
+	}
+
+	/// <summary>Runs the commands; returns what the last printed.</summary>
+	public string Do(params string[] commands)
+	{
+		string output = "";
+		foreach (string c in commands) output = Game.Run(c);
+		return output;
+	}
+
+	public string Look() => Game.Look();
+
+	/// <summary>The lines of the screen that begin with the given words.</summary>
+	public string[] Lines(string start) => Look().Split('\n').Where(l => l.StartsWith(start)).ToArray();
+
+	public string Label(string name) => Lines("label " + name + ": ").Select(l => l.Substring(("label " + name + ": ").Length)).FirstOrDefault();
+
+	public static T Get<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>().First(c => c.name == name);
+
+	/// <summary>Another device starts the game, with the same server.</summary>
+	public void SwitchDevice(string device)
+	{
+		Environment.SetEnvironmentVariable("GAME_DEVICE", device);
+		File.Delete(prefs);
+		Game.Start();
+	}
+
+	/// <summary>Ends the game and starts it again on this device.</summary>
+	public void Restart() => Game.Start();
+
+	/// <summary>Registers a player on this device and logs in, from the login view.</summary>
+	public void Login(string name) => Do("type UsernameInput " + name, "click LoginButton", "wait 0.2");
+
+	public void Dispose()
+	{
+		server.Stop();
+		File.Delete(prefs);
+		Assert.Empty(Engine.Errors);
+	}
+}
