@@ -105,6 +105,7 @@ static class Prefabs
 			foreach (string part in new[] { "Title", "Text", "Price", "Level" }) Label(part, go);
 			UI("LevelBar", go).With<UI2DSprite>();
 			go.With<BoxCollider>();
+			go.With<UIButton>();
 			go.With<ResearchBlock>();
 			return go;
 		});

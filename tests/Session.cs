@@ -11,16 +11,22 @@ using Xunit;
 sealed class Session : IDisposable
 {
 	readonly GameServer.Server server;
+	readonly int port;
 	readonly string prefs = Path.GetTempFileName();
+	readonly TextWriter console = Console.Out;
+	/// <summary>What the game printed: analytics events and what the Google Play UI would show.</summary>
+	public readonly StringWriter Printed = new StringWriter();
 
 	public Session(string device = "device-1", int startCoins = 100, string version = "1.0", string player = null)
 	{
 		server = new GameServer.Server(version, startCoins);
-		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Start(0));
+		port = server.Start(0);
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
 		Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
 		Environment.SetEnvironmentVariable("GAME_DEVICE", device);
 		Environment.SetEnvironmentVariable("GAME_PLAYER", player);
 		File.Delete(prefs);
+		Console.SetOut(Printed);
 		UnityEngine.Random.InitState(1);
 		Game.Start();
 	}
@@ -56,8 +62,17 @@ sealed class Session : IDisposable
 	/// <summary>Registers a player on this device and logs in, from the login view.</summary>
 	public void Login(string name) => Do("type UsernameInput " + name, "click LoginButton", "wait 0.2");
 
+	/// <summary>Asks the server stand-in directly, as another player's game would.</summary>
+	public string Post(string path, string form)
+	{
+		using var http = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { UseProxy = false });
+		var body = new System.Net.Http.StringContent(form, System.Text.Encoding.UTF8, "application/x-www-form-urlencoded");
+		return http.PostAsync("http://127.0.0.1:" + port + "/" + path, body).Result.Content.ReadAsStringAsync().Result;
+	}
+
 	public void Dispose()
 	{
+		Console.SetOut(console);
 		server.Stop();
 		File.Delete(prefs);
 		Assert.Empty(Engine.Errors);

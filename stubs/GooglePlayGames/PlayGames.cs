@@ -1,6 +1,7 @@
 // Stand-in for Google Play Games (a sign-in service: not rebuilt). Sign-in succeeds for the one
 // local player that the setting GAME_PLAYER names and fails when it is not set. Reported
-// achievements, progress and scores are kept for the run; the UI calls print what they would show.
+// achievements, progress and scores are kept for the run, a player's own; the UI calls print what
+// they would show.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,9 +52,14 @@ namespace GooglePlayGames
 			}
 		}
 
-		static readonly Dictionary<string, Achievement> achievements = new Dictionary<string, Achievement>();
-		static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+		static readonly Dictionary<string, Dictionary<string, Achievement>> allAchievements = new Dictionary<string, Dictionary<string, Achievement>>();
+		static readonly Dictionary<string, Dictionary<string, long>> allScores = new Dictionary<string, Dictionary<string, long>>();
 		readonly LocalUser user = new LocalUser();
+
+		Dictionary<string, Achievement> achievements => Mine(allAchievements);
+		Dictionary<string, long> scores => Mine(allScores);
+		Dictionary<string, T> Mine<T>(Dictionary<string, Dictionary<string, T>> all) =>
+			all.TryGetValue(user.id, out var mine) ? mine : all[user.id] = new Dictionary<string, T>();
 
 		public static bool DebugLogEnabled;
 		public static PlayGamesPlatform Instance { get; private set; }

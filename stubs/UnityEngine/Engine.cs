@@ -66,6 +66,7 @@ namespace UnityEngine
 			prefabs.Clear();
 			Errors.Clear();
 			Touches.Clear();
+			PlayerPrefs.Forget();
 			pendingLevel = -1;
 			time = levelStart = 0;
 			frame = 0;

@@ -147,6 +147,9 @@ namespace UnityEngine
 			}
 		}
 
+		// A new start reads the file again.
+		internal static void Forget() => values = null;
+
 		static void Set(string key, string value)
 		{
 			Values[key] = value;
