@@ -128,6 +128,8 @@ public static class Game
 			s.AppendLine("input " + i.name + ": " + i.value);
 		foreach (UIButton b in UnityEngine.Object.FindObjectsOfType<UIButton>())
 			s.AppendLine("button " + b.name + (b.isEnabled ? "" : " (disabled)") + (b.transform.Find("LOCK")?.gameObject.activeSelf == true ? " (locked)" : ""));
+		foreach (UI2DSprite b in UnityEngine.Object.FindObjectsOfType<UI2DSprite>())
+			if (b.name.EndsWith("Bar") || b.name.EndsWith("Guage")) s.AppendLine("bar " + b.name + ": " + b.width);
 		foreach (Health h in UnityEngine.Object.FindObjectsOfType<Health>())
 			s.AppendLine(string.Format(Inv, "object {0} ({1:F1}, {2:F1}) {3} health {4}", h.name, h.transform.position.x, h.transform.position.y, h.IsOwner ? "mine" : "enemy", h.TotalHealth));
 		foreach (HUDText t in UnityEngine.Object.FindObjectsOfType<HUDText>())

@@ -46,7 +46,7 @@ public class PowerGen : MonoBehaviour {
 		staticElec.transform.parent = transform;
 		staticElec.transform.position = transform.position;
 		gameObject.GetComponent<HudTextRender>().Text("/?&!@{0#/",Color.red,20.0f);
-		UIRoot.GetComponent<PowerBars>().SubPower(PowerUsed);
+		UIRoot.GetComponent<PowerBars>().SubPower(PowerCreated);
 		yield return new WaitForSeconds(20);
 		gameObject.GetComponent<HudTextRender>().Text("+"+PowerCreated,Color.green,2.0f);
 		Destroy(staticElec);
