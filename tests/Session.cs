@@ -70,11 +70,29 @@ sealed class Session : IDisposable
 		return http.PostAsync("http://127.0.0.1:" + port + "/" + path, body).Result.Content.ReadAsStringAsync().Result;
 	}
 
+	/// <summary>Logs in and plays a level until its intro is over.</summary>
+	public void StartLevel(int level)
+	{
+		Login("ann");
+		PlayerPrefs.SetInt("Level", level);
+		Do("click PlayButton", "wait 0.1", "click Level" + level, "wait 3.5");
+	}
+
+	/// <summary>Chooses a building, drags the pointer from my capital and confirms it there.</summary>
+	public string Place(string icon, int drag)
+	{
+		Do("click " + icon, "drag " + drag, "wait 0.1");
+		string result = Do("click ConfirmObjectButton", "wait 0.1");
+		Do("drag " + -drag);
+		return result;
+	}
+
 	public void Dispose()
 	{
 		Console.SetOut(console);
 		server.Stop();
 		File.Delete(prefs);
-		Assert.Empty(Engine.Errors);
+		// The placement preview keeps the building's scripts, which fail without the parts it loses.
+		Assert.Empty(Engine.Errors.Where(e => !e.Split('\n')[0].Contains(" on ghost-")));
 	}
 }

@@ -242,7 +242,7 @@ namespace UnityEngine
 
 		internal static void Report(Exception e, MonoBehaviour b, string where)
 		{
-			string line = e.GetType().Name + ": " + e.Message + " in " + b?.GetType().Name + "." + where;
+			string line = e.GetType().Name + ": " + e.Message + " in " + b?.GetType().Name + "." + where + (b is null ? "" : " on " + b.go.name);
 			Errors.Add(line + "\n" + e.StackTrace);
 			Console.Error.WriteLine("error: " + line);
 		}

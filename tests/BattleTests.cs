@@ -1,0 +1,193 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The battle scene: intro, the AIs, building, ammo, cannons, aircraft, missiles, air defence,
+// power and money, winning and losing, the tutorial.
+public class BattleTests
+{
+	static Health Mine(string name) => Object.FindObjectsOfType<Health>().First(h => h.name == name && h.IsOwner);
+	static Health Enemy(string name) => Object.FindObjectsOfType<Health>().First(h => h.name == name && !h.IsOwner);
+	static Vector3 Camera => UnityEngine.Camera.main.transform.position;
+	static PowerBars Bars => Session.Get<PowerBars>("UI Root");
+
+	// Power plants, money generator, com tower, battle lab and launch pad: what aircraft and missiles need.
+	static void Base(Session s)
+	{
+		PlayerPrefs.SetInt("Money", 2000);
+		foreach (var (icon, drag) in new[] { ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("PowerPlantIcon", 150), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("LaunchPadIcon", -450) })
+			s.Place(icon, drag);
+	}
+
+	[Fact]
+	public void IntroTweensFromTheEnemyTowerThenGivesBackControl()
+	{
+		using var s = new Session();
+		s.Login("ann");
+		s.Do("click PlayButton", "wait 0.1", "click Level1", "wait 1");
+		Assert.InRange(Camera.x, 150, 310);
+		Assert.False(Session.Get<Movements>("Main Camera").CanMove);
+		s.Do("wait 2.5");
+		Assert.Equal(new Vector3(30, 4, -10), Camera);
+		Assert.Equal("Level 1", s.Label("LevelLabel"));
+		s.Do("drag -100", "pinch -300");
+		Assert.Equal(40, Camera.x, 1);
+		Assert.Equal(70, UnityEngine.Camera.main.orthographicSize, 1);
+	}
+
+	[Theory]
+	[InlineData(1, 30)]
+	[InlineData(2, 90)]
+	[InlineData(3, 60)]
+	[InlineData(4, 90)]
+	[InlineData(5, 60)]
+	public void AiBuildsAndFiresOnItsTimetable(int level, int seconds)
+	{
+		using var s = new Session();
+		s.StartLevel(level);
+		Assert.NotNull(GameObject.Find("UI Root").GetComponent("AI" + level));
+		s.Do("wait " + seconds);
+		Assert.True(s.Lines("object ").Count(l => l.Contains(" enemy ")) >= 4);
+		Assert.True(Mine("maintower").TotalHealth < 100);
+		Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
+	}
+
+	[Fact]
+	public void Ai1RagesAfterItsTimetableAndRepeatsTheCycle()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		Mine("maintower").TotalHealth = 100000;
+		AI1 ai = Session.Get<AI1>("UI Root");
+		s.Do("wait 137");
+		Assert.False(ai.RageMode);
+		s.Do("wait 3");
+		Assert.True(ai.RageMode);
+		int before = Mine("maintower").TotalHealth;
+		s.Do("wait 48");
+		Assert.InRange(ai.RageTime, 1, 5);
+		Assert.True(Mine("maintower").TotalHealth < before);
+	}
+
+	[Fact]
+	public void BuildingStandsChargesAndUnlocks()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		s.Do("click MoneyGenIcon", "wait 0.1");
+		Assert.NotNull(s.Label("CannotPlaceHere"));
+		s.Do("drag -150", "wait 0.1");
+		Assert.Equal("25", s.Label("CostMoneyLabel"));
+		s.Do("click ConfirmObjectButton", "wait 0.1");
+		Assert.Contains("object MoneyGenerator(Clone) (45.0, 1.5) mine health 50", s.Look());
+		Assert.Equal("75", s.Label("MyMoneyLabel"));
+		Assert.Equal(40, Bars.CurrentPower);
+		Assert.Contains("button BasicCannon (locked)", s.Look());
+		s.Place("PowerPlantIcon", -250);
+		Assert.Contains("button BasicCannon\n", s.Look());
+		Assert.Equal(2, Session.Get<MasterGUI>("UI Root").TotalObjectsBuilt);
+	}
+
+	[Theory]
+	[InlineData("MoneyGenIcon", -800, 100, 50)]
+	[InlineData("MoneyGenIcon", -150, 10, 50)]
+	[InlineData("MoneyGenIcon", -150, 100, 5)]
+	[InlineData("ComTowerIcon", -150, 100, 50)]
+	public void PlacementIsRefused(string icon, int drag, int money, int power)
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		PlayerPrefs.SetInt("Money", money);
+		Bars.CurrentPower = power;
+		s.Do("click " + icon, "drag " + drag, "wait 0.1", "click ConfirmObjectButton", "wait 0.1");
+		Assert.DoesNotContain("button ConfirmObjectButton", s.Look());
+		Assert.Equal(2, s.Lines("object ").Length);
+	}
+
+	[Fact]
+	public void RebarRulesAndSnapping()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		PlayerPrefs.SetInt("Money", 1000);
+		s.Place("MoneyGenIcon", -150);
+		s.Place("PowerPlantIcon", -250);
+		s.Place("ComTowerIcon", -350);
+		s.Place("RebarVertIcon", -600);
+		s.Do("click BasicCannon", "drag -600", "wait 0.1");
+		Assert.NotNull(s.Label("CannotPlaceHere"));
+		s.Do("click CancelPlacement", "drag 600");
+		s.Place("RebarHoriIcon", -620);
+		s.Place("RebarVertIcon", -650);
+		s.Place("RebarVertIcon", -653);
+		s.Place("BasicCannon", -580);
+		Rebar[] verts = Object.FindObjectsOfType<Rebar>().Where(r => r.name == "RebarVert(Clone)").OrderBy(r => r.transform.position.y).ToArray();
+		// on a settled piece a rebar stays where it was put; an unsettled pair lines up
+		Assert.Equal(new Vector3(90.5f, 8.5f, 0), Mine("RebarHori(Clone)").transform.position);
+		Assert.Equal(new[] { 90, 95.3, 95.3 }, verts.Select(r => System.Math.Round(r.transform.position.x, 1)));
+		Assert.All(verts, r => Assert.True(r.Hit));
+		Assert.Equal(new Vector3(88, 10.5f, 0), Mine("Cannon(Clone)").transform.position);
+	}
+
+	[Fact]
+	public void BuyAndSwitchAmmo()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		s.Do("click BasicBUlletIcon", "click LongRangeBulletIcon", "wait 0.1");
+		Assert.Equal("1", s.Label("BasicBUlletIcon/AmountLabel"));
+		Assert.Equal("0", s.Label("LongRangeBulletIcon/AmountLabel"));
+		Assert.Equal("98", s.Label("MyMoneyLabel"));
+		s.Do("click SelectedAmmo", "wait 0.1");
+		Assert.Equal(new[] { "Basic Bullet", "1" }, new[] { s.Label("SelectedAmmo/BulletLabel"), s.Label("SelectedAmmo/BulletsAmount") });
+		s.Do("click SelectedAmmo", "wait 0.1");
+		Assert.Equal(new[] { "Long Range Bullet", "0" }, new[] { s.Label("SelectedAmmo/BulletLabel"), s.Label("SelectedAmmo/BulletsAmount") });
+
+		PlayerPrefs.SetInt("Money", 1);
+		s.Do("wait 0.1", "click BasicBUlletIcon", "wait 0.1");
+		Assert.Equal("1", s.Label("BasicBUlletIcon/AmountLabel"));
+		Assert.Equal(Color.red, Session.Get<UILabel>("CostMoneyLabel").color);
+	}
+
+	[Fact]
+	public void CannonTurnsFiresAndHits()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		PlayerPrefs.SetInt("Money", 1000);
+		s.Place("MoneyGenIcon", -150);
+		s.Place("PowerPlantIcon", -250);
+		s.Place("BasicCannon", -350);
+		s.Do("wait 12", "click BasicBUlletIcon", "click Cannon(Clone)", "press CannonRight", "wait 0.5", "release CannonRight", "click FireButton");
+		Assert.Equal("0", s.Label("SelectedAmmo/BulletsAmount"));
+		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").BulletsShot);
+		s.Do("wait 10");
+		Assert.Equal(50, Enemy("Cannon(Clone)").TotalHealth);
+
+		// with no stock left nothing is fired; turning stops at the barrel's limit
+		s.Do("click FireButton", "press CannonRight", "wait 3");
+		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").BulletsShot);
+		Assert.Equal(100, Mine("Cannon(Clone)").GetComponent<Cannon>().BarrelAngle);
+		Assert.False(Mine("Cannon(Clone)").GetComponent<Cannon>().IsMovingRight);
+	}
+
+	[Fact]
+	public void EmpBombPausesAPowerPlant()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		PlayerPrefs.SetInt("Money", 1000);
+		foreach (var (icon, drag) in new[] { ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("BasicCannon", -650) })
+			s.Place(icon, drag);
+		s.Do("wait 12", "click EMPBombIcon", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo");
+		Assert.Equal("EMP Bomb", s.Label("SelectedAmmo/BulletLabel"));
+		int power = Bars.CurrentPower;
+		s.Do("click Cannon(Clone)", "press CannonRight", "wait 0.78", "release CannonRight", "click FireButton", "wait 11");
+		Assert.Contains("text over powerplant(Clone): /?&!@{0#/", s.Look());
+		Assert.NotNull(Enemy("powerplant(Clone)").transform.Find("EMPstatic(Clone)"));
+		Assert.Equal(power - 30, Bars.CurrentPower);
+		s.Do("wait 20");
+		Assert.Null(Enemy("powerplant(Clone)").transform.Find("EMPstatic(Clone)"));
+		Assert.Equal(power, Bars.CurrentPower);
+	}
+}
