@@ -190,4 +190,177 @@ public class BattleTests
 		Assert.Null(Enemy("powerplant(Clone)").transform.Find("EMPstatic(Clone)"));
 		Assert.Equal(power, Bars.CurrentPower);
 	}
+
+	[Fact]
+	public void AircraftLiftsFliesBombsAndLands()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		Base(s);
+		s.Place("AirplaneIcon", -450);
+		s.Do("click BasicBUlletIcon", "click AirPlane(Clone)");
+		// the first tap updates a fuel gauge that only lift-up finds: the game logs that
+		Assert.Single(Engine.Errors.Where(e => e.Contains("in Airplane.OnMouseDown")));
+		Engine.Errors.Clear();
+		Assert.Contains("button AirplaneFireButton (disabled)", s.Look());
+
+		s.Do("click AirLiftUp", "wait 1");
+		Airplane plane = Mine("AirPlane(Clone)").GetComponent<Airplane>();
+		Assert.True(plane.transform.position.y >= 30);
+		Assert.Contains("button AirplaneFireButton\n", s.Look());
+		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").AircraftsShot);
+		s.Do("click AirplaneFireButton", "wait 0.1");
+		Assert.Equal("0", s.Label("SelectedAmmo/BulletsAmount"));
+		Assert.Single(Object.FindObjectsOfType<Bullet>());
+
+		s.Do("press AirRotRight", "wait 1", "release AirRotRight", "wait 0.2", "click AirLiftDown", "wait 0.1");
+		Assert.Equal(new Vector3(75, 6.75f, 0), plane.transform.position);
+		Assert.Equal(Vector3.zero, plane.GetComponent<Rigidbody>().velocity);
+		Assert.DoesNotContain("button AirLiftUp", s.Look());
+	}
+
+	[Fact]
+	public void AircraftCrashDamages()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		Base(s);
+		s.Place("AirplaneIcon", -450);
+		s.Do("wait 12", "click AirPlane(Clone)", "click AirLiftUp", "wait 12", "press AirRotRight", "wait 2", "release AirRotRight", "wait 3");
+		Engine.Errors.Clear();
+		Assert.Null(GameObject.Find("AirPlane(Clone)"));
+		Assert.Equal(30, Enemy("powerplant(Clone)").TotalHealth);
+	}
+
+	[Fact]
+	public void MissileLaunchesFliesAndHits()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		Base(s);
+		s.Place("ShortRangeMissileIcon", -450);
+		s.Do("click Missile(Clone)", "wait 1");
+		Missile missile = Mine("Missile(Clone)").GetComponent<Missile>();
+		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").MissilesShot);
+		Assert.Equal(missile.transform.position.x, Camera.x, 1);
+		Assert.True(missile.GetComponent<Flight>().Fuel < 60);
+		s.Do("press MissileRotRight", "wait 1.2", "release MissileRotRight", "wait 8");
+		Assert.True(missile == null);
+		Assert.Equal(60, Enemy("maintower(Clone)").TotalHealth);
+	}
+
+	[Fact]
+	public void AiMissileSteersToMyCapital()
+	{
+		using var s = new Session();
+		s.StartLevel(4);
+		Mine("maintower").TotalHealth = 100000;
+		s.Do("wait 121");
+		Transform missile = Enemy("Missile2(Clone)").transform;
+		Assert.NotNull(missile.GetComponent<MissileAI>());
+		Vector3 last = missile.position;
+		for (int i = 0; i < 30 && missile != null; i++, s.Do("wait 0.5")) last = missile.position;
+		Assert.InRange(last.x, 25, 60);
+		Assert.InRange(last.y, 0, 15);
+		Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
+	}
+
+	[Fact]
+	public void AirDefenceFiresFlakAtPlanes()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		Base(s);
+		s.Place("AirplaneIcon", -450);
+		s.Place("AntiAirCannon", -700);
+		s.Place("AdvancedPowerGen", 550);
+		s.Place("ShieldGenerator", 650);
+		s.Do("click AirPlane(Clone)", "click AirLiftUp");
+		Engine.Errors.Clear();
+		Health plane = Mine("AirPlane(Clone)");
+		s.Do("wait 5");
+		Assert.True(plane == null || plane.TotalHealth < 40);
+		Assert.Contains(Object.FindObjectsOfType<FlakBullet>(), f => f.transform.position.x < 0);
+	}
+
+	[Fact]
+	public void PowerPlantsAndMoneyGeneratorsFeedTheBars()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		s.Place("PowerPlantIcon", -150);
+		Assert.Equal(80, Bars.CurrentPower);
+		Assert.Contains("bar CurrentPowerBar: 80", s.Look());
+		Assert.Contains("text over powerplant(Clone): +30", s.Look());
+		s.Place("MoneyGenIcon", -250);
+		Assert.Equal(70, Bars.CurrentPower);
+		Assert.Equal("45", s.Label("MyMoneyLabel"));
+		s.Do("wait 5");
+		Assert.Equal("50", s.Label("MyMoneyLabel"));
+		Assert.Contains("text over MoneyGenerator(Clone): +5", s.Look());
+	}
+
+	[Fact]
+	public void WinningALevel()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		s.Do("call maintower(Clone) Health.DoDamage 100", "wait 0.1");
+		Assert.Equal("Victory! (yellow)", s.Label("Title"));
+		Assert.Equal("+8", s.Label("NewCoins"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+		Assert.Equal("Level 1 Complete", PlayerPrefs.GetString("NotificationTitle"));
+		Assert.Equal("You won 8 coins!", PlayerPrefs.GetString("NotificationDesc"));
+		Assert.Contains("analytics: playerWon user=ann, level=1", s.Printed.ToString());
+		s.Do("wait 7");
+		Assert.Equal("splash", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void LosingALevel()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		s.Do("call maintower Health.DoDamage 100", "wait 0.1");
+		Assert.Equal("Defeat (red)", s.Label("Title"));
+		Assert.Equal("-8", s.Label("NewCoins"));
+		Assert.Equal(0, Bars.CurrentHealth);
+		Assert.Equal("Level 1 Failed", PlayerPrefs.GetString("NotificationTitle"));
+		s.Do("wait 7");
+		Assert.Equal("splash", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TutorialStepsInOrderThenHome()
+	{
+		using var s = new Session();
+		s.Login("ann");
+		s.Do("click TutorialButton", "wait 0.1");
+		string Popup() => s.Lines("label Popup").Single().Split(':')[0].Substring(6);
+		Assert.Equal("Popup0", Popup());
+		s.Do("wait 4.5");
+		Assert.Equal("Popup1", Popup());
+		s.Do("click MoneyGenIcon", "wait 0.1");
+		Assert.NotNull(s.Label("ScrollDialog"));
+		s.Do("drag -150", "wait 0.1");
+		Assert.NotNull(s.Label("PlaceMeDialog"));
+		s.Do("click ConfirmObjectButton", "wait 0.1");
+		Assert.Equal("Popup2", Popup());
+		s.Place("PowerPlantIcon", -250);
+		Assert.Equal("Popup3", Popup());
+		s.Place("BasicCannon", -350);
+		Assert.Equal("Popup4", Popup());
+		s.Do("click Cannon(Clone)", "wait 0.1");
+		Assert.Equal("Popup5", Popup());
+		s.Do("click BasicBUlletIcon", "wait 0.1");
+		Assert.Equal("Popup6", Popup());
+		s.Do("press CannonRight", "wait 0.8", "release CannonRight", "wait 0.1");
+		Assert.Equal("Popup7", Popup());
+		s.Do("pinch -1000", "wait 0.1");
+		Assert.Equal("Popup8", Popup());
+		s.Do("drag -3000", "wait 0.1");
+		Assert.Equal("Popup9", Popup());
+		s.Do("wait 4.1");
+		Assert.Equal("splash", Application.loadedLevelName);
+	}
 }
