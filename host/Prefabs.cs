@@ -139,8 +139,8 @@ static class Prefabs
 		{
 			c.RotatePoint = Obj("RotatePoint", go, 0, barrelHeight);
 			c.CannonBarrel = Obj("Barrel", go, 0, barrelHeight);
-			c.ShootVelocityBullet = 50;
-			c.ShootVelocityLongRange = 65;
+			c.ShootVelocityBullet = 60;
+			c.ShootVelocityLongRange = 75;
 		});
 	}
 

@@ -158,11 +158,11 @@ public class BattleTests
 		s.Place("MoneyGenIcon", -150);
 		s.Place("PowerPlantIcon", -250);
 		s.Place("BasicCannon", -350);
-		s.Do("wait 12", "click BasicBUlletIcon", "click Cannon(Clone)", "press CannonRight", "wait 0.5", "release CannonRight", "click FireButton");
+		s.Do("wait 12", "click BasicBUlletIcon", "click Cannon(Clone)", "press CannonRight", "wait 1.72", "release CannonRight", "click FireButton");
 		Assert.Equal("0", s.Label("SelectedAmmo/BulletsAmount"));
 		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").BulletsShot);
 		s.Do("wait 10");
-		Assert.Equal(50, Enemy("Cannon(Clone)").TotalHealth);
+		Assert.Equal(90, Enemy("maintower(Clone)").TotalHealth);
 
 		// with no stock left nothing is fired; turning stops at the barrel's limit
 		s.Do("click FireButton", "press CannonRight", "wait 3");
@@ -177,12 +177,12 @@ public class BattleTests
 		using var s = new Session();
 		s.StartLevel(1);
 		PlayerPrefs.SetInt("Money", 1000);
-		foreach (var (icon, drag) in new[] { ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("BasicCannon", -650) })
+		foreach (var (icon, drag) in new[] { ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("BasicCannon", -680) })
 			s.Place(icon, drag);
 		s.Do("wait 12", "click EMPBombIcon", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo");
 		Assert.Equal("EMP Bomb", s.Label("SelectedAmmo/BulletLabel"));
 		int power = Bars.CurrentPower;
-		s.Do("click Cannon(Clone)", "press CannonRight", "wait 0.78", "release CannonRight", "click FireButton", "wait 11");
+		s.Do("click Cannon(Clone)", "press CannonRight", "wait 0.46", "release CannonRight", "click FireButton", "wait 14");
 		Assert.Contains("text over powerplant(Clone): /?&!@{0#/", s.Look());
 		Assert.NotNull(Enemy("powerplant(Clone)").transform.Find("EMPstatic(Clone)"));
 		Assert.Equal(power - 30, Bars.CurrentPower);
