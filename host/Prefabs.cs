@@ -40,7 +40,7 @@ static class Prefabs
 			go.With<ShieldGen>();
 			GameObject shield = Obj("Shield", go);
 			shield.With<ParticleSystem>();
-			shield.With<SphereCollider>(s => { s.isTrigger = true; s.radius = 4; });
+			shield.With<SphereCollider>(s => { s.isTrigger = true; s.radius = 8; });
 			shield.With<ShieldGenCollider>();
 			GameObject turret = Obj("Turret", go, 0, 3.5f);
 			turret.With<AutoTurret>(t => { t.RotatePoint = turret; t.CannonBarrel = Obj("Barrel", turret, 0, 0.5f); });

@@ -130,6 +130,27 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void EachBuildingUnlocksTheNext()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		PlayerPrefs.SetInt("Money", 5000);
+		string Locked() => string.Join(" ", s.Lines("button ").Where(l => l.EndsWith("(locked)")).Select(l => l.Split(' ')[1]));
+		s.Place("MoneyGenIcon", -150);
+		s.Place("PowerPlantIcon", -250);
+		Assert.Equal("BattleLabIcon LaunchPadIcon HealthRegen RebarHoriIcon RebarVertIcon HeavyRebarHori HeavyRebarVert AdvancedMoneyGen AdvancedPowerGen ShieldGenerator TallCannonIcon LaserCannon AntiAirCannon ShortRangeMissileIcon Missile2Icon AirplaneIcon JetPlaneIcon LongRangeBulletIcon TriBombIcon EMPBombIcon SmallNukeIcon", Locked());
+		s.Place("ComTowerIcon", -350);
+		Assert.Equal("LaunchPadIcon HealthRegen HeavyRebarHori HeavyRebarVert AdvancedMoneyGen AdvancedPowerGen ShieldGenerator LaserCannon AntiAirCannon ShortRangeMissileIcon Missile2Icon AirplaneIcon JetPlaneIcon TriBombIcon EMPBombIcon SmallNukeIcon", Locked());
+		s.Place("BattleLabIcon", 250);
+		Assert.Equal("ShieldGenerator AntiAirCannon ShortRangeMissileIcon Missile2Icon AirplaneIcon JetPlaneIcon SmallNukeIcon", Locked());
+		s.Place("HealthRegen", 350);
+		s.Place("LaunchPadIcon", -450);
+		Assert.Equal("ShieldGenerator", Locked());
+		s.Place("AdvancedPowerGen", 550);
+		Assert.Equal("", Locked());
+	}
+
+	[Fact]
 	public void BuyAndSwitchAmmo()
 	{
 		using var s = new Session();
@@ -184,10 +205,14 @@ public class BattleTests
 		int power = Bars.CurrentPower;
 		s.Do("click Cannon(Clone)", "press CannonRight", "wait 0.46", "release CannonRight", "click FireButton", "wait 14");
 		Assert.Contains("text over powerplant(Clone): /?&!@{0#/", s.Look());
-		Assert.NotNull(Enemy("powerplant(Clone)").transform.Find("EMPstatic(Clone)"));
+		Light spark = Enemy("powerplant(Clone)").transform.Find("EMPstatic(Clone)").GetComponent<Light>();
+		float flicker = spark.intensity;
+		s.Do("wait 0.1");
+		Assert.InRange(spark.intensity, 1.5f, 1.85f);
+		Assert.NotEqual(flicker, spark.intensity);
 		Assert.Equal(power - 30, Bars.CurrentPower);
 		s.Do("wait 20");
-		Assert.Null(Enemy("powerplant(Clone)").transform.Find("EMPstatic(Clone)"));
+		Assert.True(spark == null);
 		Assert.Equal(power, Bars.CurrentPower);
 	}
 
@@ -314,6 +339,21 @@ public class BattleTests
 		Assert.Contains("analytics: playerWon user=ann, level=1", s.Printed.ToString());
 		s.Do("wait 7");
 		Assert.Equal("splash", Application.loadedLevelName);
+	}
+
+	[Theory]
+	[InlineData(2, 8)]
+	[InlineData(3, 11)]
+	[InlineData(15, 11)]
+	[InlineData(16, 19)]
+	[InlineData(30, 28)]
+	public void WinCoinsFollowWhatWasBuilt(int built, int coins)
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		Session.Get<MasterGUI>("UI Root").TotalObjectsBuilt = built;
+		s.Do("call maintower(Clone) Health.DoDamage 100", "wait 0.1");
+		Assert.Equal("+" + coins, s.Label("NewCoins"));
 	}
 
 	[Fact]

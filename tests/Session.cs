@@ -13,9 +13,11 @@ sealed class Session : IDisposable
 	readonly GameServer.Server server;
 	readonly int port;
 	readonly string prefs = Path.GetTempFileName();
-	readonly TextWriter console = Console.Out;
+	readonly TextWriter console = Console.Out, log = Console.Error;
 	/// <summary>What the game printed: analytics events and what the Google Play UI would show.</summary>
 	public readonly StringWriter Printed = new StringWriter();
+	/// <summary>The scripts' Debug.Log lines.</summary>
+	public readonly StringWriter Logged = new StringWriter();
 
 	public Session(string device = "device-1", int startCoins = 100, string version = "1.0", string player = null)
 	{
@@ -27,6 +29,7 @@ sealed class Session : IDisposable
 		Environment.SetEnvironmentVariable("GAME_PLAYER", player);
 		File.Delete(prefs);
 		Console.SetOut(Printed);
+		Console.SetError(Logged);
 		UnityEngine.Random.InitState(1);
 		Game.Start();
 	}
@@ -90,6 +93,7 @@ sealed class Session : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
+		Console.SetError(log);
 		server.Stop();
 		File.Delete(prefs);
 		// The placement preview keeps the building's scripts, which fail without the parts it loses.

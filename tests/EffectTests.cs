@@ -1,0 +1,101 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The parts that the scenes and prefabs carry.
+public class EffectTests
+{
+	static Health Mine(string name) => Object.FindObjectsOfType<Health>().First(h => h.name == name && h.IsOwner);
+	static Health Enemy(string name) => Object.FindObjectsOfType<Health>().First(h => h.name == name && !h.IsOwner);
+
+	[Fact]
+	public void MenuGridAndAvatar()
+	{
+		using var s = new Session();
+		s.Login("ann");
+		Assert.Null(GameObject.Find("ResearchGrid").GetComponent<UIWidget>());
+		AvatarTexture avatar = Session.Get<AvatarTexture>("ProfileAvatar");
+		Assert.Equal(8, avatar.tex.width);
+		Assert.Same(avatar.tex, avatar.GetComponent<Renderer>().material.mainTexture);
+		Assert.Equal(8, Session.Get<DownloadTexture>("AvatarImage").tex.height);
+	}
+
+	[Fact]
+	public void BattleScenery()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		GameObject satellite = GameObject.Find("Satellite");
+		float x = satellite.transform.position.x;
+		Vector2 clouds = GameObject.Find("Clouds").GetComponent<Renderer>().material.mainTextureOffset;
+		s.Do("drag -200");
+		Assert.True(GameObject.Find("Clouds").GetComponent<Renderer>().material.mainTextureOffset.x > clouds.x);
+		s.Do("drag 200");
+		Assert.True(satellite.transform.position.x > x);
+		satellite.transform.position = new Vector3(521, 80, 0);
+		s.Do("wait 0.1");
+		Assert.True(satellite.transform.position.x < 0);
+
+		// the capital's chat bubble floats under the HUD root, following it
+		UIFollowTarget bubble = Object.FindObjectsOfType<UIFollowTarget>().Single(f => f.target.name == "maintower");
+		Assert.Equal("HUD", bubble.transform.parent.name);
+
+		PlayerPrefs.SetInt("Money", 1000);
+		s.Place("MoneyGenIcon", -150);
+		s.Place("PowerPlantIcon", -250);
+		s.Place("ComTowerIcon", -350);
+		Transform dish = Mine("ComTower(Clone)").transform.Find("Dish");
+		float turned = dish.localEulerAngles.y;
+		s.Do("wait 1");
+		Assert.Equal(90, (dish.localEulerAngles.y - turned + 360) % 360, 1);
+
+		s.Place("RebarVertIcon", -600);
+		Mine("RebarVert(Clone)").transform.rotation = Quaternion.Euler(0, 0, 80);
+		s.Do("call MoneyGenerator(Clone) Health.DoDamage 50", "wait 0.1");
+		Assert.DoesNotContain("RebarVert(Clone)", s.Look());
+		Assert.DoesNotContain("MoneyGenerator(Clone)", s.Look());
+		Assert.Equal(2, Object.FindObjectsOfType<AutoDestroy>().Count(a => a.name == "MediumExplosion(Clone)"));
+		s.Do("wait 1.1");
+		Assert.Empty(Object.FindObjectsOfType<AutoDestroy>());
+	}
+
+	[Fact]
+	public void StickyAndLongRangeShells()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		PlayerPrefs.SetInt("Money", 1000);
+		foreach (var (icon, drag) in new[] { ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("BasicCannon", -450) })
+			s.Place(icon, drag);
+		s.Do("wait 12", "click TriBombIcon", "click LongRangeBulletIcon", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo");
+		Assert.Equal("Tri Bomb", s.Label("SelectedAmmo/BulletLabel"));
+		s.Do("click Cannon(Clone)", "press CannonRight", "wait 1.72", "release CannonRight", "click FireButton", "wait 6");
+		StickyBomb bomb = Object.FindObjectsOfType<StickyBomb>().Single();
+		Assert.Equal("maintower(Clone)", bomb.transform.parent.name);
+		s.Do("wait 10");
+		Assert.True(bomb == null);
+		Assert.Equal(60, Enemy("maintower(Clone)").TotalHealth);
+
+		s.Do("click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "click FireButton", "wait 4.1");
+		Assert.Equal("Long Range Bullet", s.Label("SelectedAmmo/BulletLabel"));
+		AutoBullet shell = Object.FindObjectsOfType<AutoBullet>().Single();
+		Assert.Same(Enemy("Cannon(Clone)").gameObject, shell.HittingObject);
+		// it turns back toward the cannon, and the tower stands in its way
+		s.Do("wait 8");
+		Assert.Equal(45, Enemy("maintower(Clone)").TotalHealth);
+	}
+
+	[Fact]
+	public void ShieldTurretFlakBurstsAtAltitude()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		PlayerPrefs.SetInt("Money", 2000);
+		foreach (var (icon, drag) in new[] { ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("AdvancedPowerGen", 550), ("ShieldGenerator", 650) })
+			s.Place(icon, drag);
+		s.Do("wait 3");
+		Assert.Contains("I hit something: FlakBullet(Clone)", s.Logged.ToString());
+		Assert.NotEmpty(Object.FindObjectsOfType<FlakBullet>());
+		Assert.All(Object.FindObjectsOfType<FlakBullet>(), f => Assert.True(f.transform.position.y < 46));
+	}
+}
