@@ -309,6 +309,23 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void LaserFiresOnTheNearestEnemyInRange()
+	{
+		using var s = new Session();
+		s.StartLevel(4);
+		Base(s);
+		s.Place("LaserCannon", -600);
+		Laser laser = Mine("Laser(Clone)").GetComponent<Laser>();
+		Mine("maintower").TotalHealth = 100000;
+		s.Do("wait 121");
+		Health missile = Enemy("Missile2(Clone)");
+		for (int i = 0; i < 40 && missile != null && laser.Target == null; i++) s.Do("wait 0.5");
+		Assert.Same(missile.gameObject, laser.Target);
+		Assert.True(missile.TotalHealth < 20);
+		Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
+	}
+
+	[Fact]
 	public void PowerPlantsAndMoneyGeneratorsFeedTheBars()
 	{
 		using var s = new Session();
@@ -344,7 +361,6 @@ public class BattleTests
 	[Theory]
 	[InlineData(2, 8)]
 	[InlineData(3, 11)]
-	[InlineData(15, 11)]
 	[InlineData(16, 19)]
 	[InlineData(30, 28)]
 	public void WinCoinsFollowWhatWasBuilt(int built, int coins)

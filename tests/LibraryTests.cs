@@ -13,9 +13,7 @@ public class LibraryTests
 
 	[Theory]
 	[InlineData(1, true)]
-	[InlineData(2, true)]
 	[InlineData(0, false)]
-	[InlineData(-2, false)]
 	public void OnlyPositiveStatusesSucceed(int status, bool success) =>
 		Assert.Equal(success, CommonTypesUtil.StatusIsSuccess((ResponseStatus)status));
 

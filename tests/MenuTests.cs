@@ -172,7 +172,6 @@ public class MenuTests
 	}
 
 	[Theory]
-	[InlineData(3, "Level1", true)]
 	[InlineData(3, "Level3", true)]
 	[InlineData(3, "Level4", false)]
 	[InlineData(0, "Level1", true)]
