@@ -225,7 +225,7 @@ public class BattleTests
 		s.Place("AirplaneIcon", -450);
 		s.Do("click BasicBUlletIcon", "click AirPlane(Clone)");
 		// the first tap updates a fuel gauge that only lift-up finds: the game logs that
-		Assert.Single(Engine.Errors.Where(e => e.Contains("in Airplane.OnMouseDown")));
+		Assert.Single(Engine.Errors, e => e.Contains("in Airplane.OnMouseDown"));
 		Engine.Errors.Clear();
 		Assert.Contains("button AirplaneFireButton (disabled)", s.Look());
 

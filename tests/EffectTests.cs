@@ -45,9 +45,9 @@ public class EffectTests
 		s.Place("PowerPlantIcon", -250);
 		s.Place("ComTowerIcon", -350);
 		Transform dish = Mine("ComTower(Clone)").transform.Find("Dish");
-		float turned = dish.localEulerAngles.y;
+		float turned = dish.localRotation.eulerAngles.y;
 		s.Do("wait 1");
-		Assert.Equal(90, (dish.localEulerAngles.y - turned + 360) % 360, 1);
+		Assert.Equal(90, (dish.localRotation.eulerAngles.y - turned + 360) % 360, 1);
 
 		s.Place("RebarVertIcon", -600);
 		Mine("RebarVert(Clone)").transform.rotation = Quaternion.Euler(0, 0, 80);

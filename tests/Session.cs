@@ -97,6 +97,6 @@ sealed class Session : IDisposable
 		server.Stop();
 		File.Delete(prefs);
 		// The placement preview keeps the building's scripts, which fail without the parts it loses.
-		Assert.Empty(Engine.Errors.Where(e => !e.Split('\n')[0].Contains(" on ghost-")));
+		Assert.DoesNotContain(Engine.Errors, e => !e.Split('\n')[0].Contains(" on ghost-"));
 	}
 }

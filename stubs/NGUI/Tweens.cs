@@ -13,8 +13,6 @@ public abstract class UITweener : MonoBehaviour
 	float factor;
 	bool forward = true;
 
-	public float tweenFactor => factor;
-
 	public void ResetToBeginning()
 	{
 		factor = forward ? 0 : 1;

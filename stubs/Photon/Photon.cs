@@ -2,7 +2,7 @@
 // this machine alone. Instantiate builds the prefab here; an RPC runs on this object.
 using UnityEngine;
 
-public enum PhotonTargets { All, Others, MasterClient }
+public enum PhotonTargets { All }
 
 public class PhotonStream { }
 public class PhotonMessageInfo { }

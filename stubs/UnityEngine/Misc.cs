@@ -12,15 +12,12 @@ namespace UnityEngine
 	{
 		public static float time => (float)Engine.time;
 		public static float deltaTime => Engine.Step;
-		public static float fixedDeltaTime => Engine.Step;
 		public static float timeSinceLevelLoad => (float)(Engine.time - Engine.levelStart);
-		public static int frameCount => Engine.frame;
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) => Console.Error.WriteLine(message);
-		public static void LogWarning(object message) => Console.Error.WriteLine(message);
 		public static void LogError(object message) => Console.Error.WriteLine(message);
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
@@ -45,7 +42,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 		public static Camera main => GameObject.FindWithTag("MainCamera")?.GetComponent<Camera>();
 	}
 
@@ -53,7 +49,6 @@ namespace UnityEngine
 	{
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
-		public Color color = Color.white;
 	}
 
 	public class Renderer : Component
@@ -66,9 +61,7 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
-		public bool flipX, flipY;
-		public Color color = Color.white;
+		public bool flipY;
 	}
 
 	public class Texture : Object
@@ -76,7 +69,7 @@ namespace UnityEngine
 		public int width, height;
 	}
 
-	public enum TextureFormat { ARGB32, RGBA32, RGB24, DXT1, DXT5 }
+	public enum TextureFormat { DXT1 }
 
 	public class Texture2D : Texture
 	{
@@ -107,10 +100,7 @@ namespace UnityEngine
 		public Color startColor = Color.white;
 	}
 
-	public struct ParticleCollisionEvent
-	{
-		public Vector3 intersection;
-	}
+	public struct ParticleCollisionEvent { }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
@@ -169,12 +159,10 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string v ? int.Parse(v) : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0) => Get(key, 'f') is string v ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
-		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void DeleteKey(string key)
 		{
 			if (Values.Remove(key)) Write();
 		}
-		public static void Save() { }
 	}
 
 	public static class SystemInfo

@@ -35,7 +35,6 @@ namespace UnityEngine
 			t.rotation = rotation;
 			return copy;
 		}
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
 
 		public static void Destroy(Object obj) => Destroy(obj, 0);
 		public static void Destroy(Object obj, float t)
@@ -43,7 +42,6 @@ namespace UnityEngine
 			if (obj is null || obj.destroyed) return;
 			Engine.destroyQueue.Add((obj, Engine.time + t));
 		}
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static T[] FindObjectsOfType<T>() where T : Component =>
 			Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
 	}
@@ -57,7 +55,6 @@ namespace UnityEngine
 		public int layer;
 		public bool isStatic;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -117,8 +114,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList()) Engine.Call(b, methodName, value);
 		}
 
-		public bool CompareTag(string t) => tag == t;
-
 		public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray();
 		public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
@@ -137,13 +132,11 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 		public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
-		public bool CompareTag(string t) => go.tag == t;
 	}
 
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
-		public bool isActiveAndEnabled => enabled && go.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -159,17 +152,10 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine as IEnumerator, methodName);
 		}
 		public void StopCoroutine(string methodName) => Engine.coroutines.RemoveAll(c => c.owner == this && c.name == methodName);
-		public void StopCoroutine(Coroutine routine) => Engine.coroutines.Remove(routine);
-		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
 
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Engine.time + time });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Engine.time + time, every = repeatRate });
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public sealed class Coroutine
@@ -199,7 +185,6 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get => parentT; set => SetParent(value, true); }
-		public Transform root => parentT is null ? this : parentT.root;
 		public void SetParent(Transform p, bool worldPositionStays = true)
 		{
 			Vector3 pos = position;
@@ -225,13 +210,11 @@ namespace UnityEngine
 			set => localRotation = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value;
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+		public Vector3 right => rotation * Vector3.right;
 		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformDirection(Vector3 v) => rotation * v;
-		public Vector3 TransformPoint(Vector3 v) => position + rotation * v;
 		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -240,7 +223,6 @@ namespace UnityEngine
 			rotation = q * rotation;
 		}
 
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		// Finds children whether they are active or not; a path names one child a level.
 		public Transform Find(string path)

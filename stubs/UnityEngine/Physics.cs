@@ -9,8 +9,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
@@ -18,10 +16,7 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public bool isKinematic;
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			velocity += mode == ForceMode.Force ? force * (Engine.Step / mass) : mode == ForceMode.Impulse ? force * (1 / mass) : force;
-		}
+		public void AddForce(Vector3 force) => velocity += force * (Engine.Step / mass);
 		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
 		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier = 0)
 		{
@@ -109,9 +104,7 @@ namespace UnityEngine
 		public Collider collider;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
-		public Rigidbody rigidbody => collider.GetComponent<Rigidbody>();
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 	}
 
 	public class Collision2D

@@ -29,7 +29,6 @@ namespace UnityEngine
 		public string url { get; }
 		public bool isDone => task.IsCompleted;
 		public string error => isDone ? failure : null;
-		public byte[] bytes => body;
 		public string text => Encoding.UTF8.GetString(body);
 		public string data => text;
 
