@@ -18,6 +18,11 @@ public class MenuTests
 		s.Restart();
 		Assert.Equal("1", s.Label("Wins"));
 		Assert.Equal("107", s.Label("TrophyLabel"));
+
+		// with the saved name gone, typing it on the same device logs in to the main view
+		s.SwitchDevice("device-1");
+		s.Login("ann");
+		Assert.Contains("button PlayButton", s.Look());
 	}
 
 	[Theory]
