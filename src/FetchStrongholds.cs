@@ -11,19 +11,28 @@ public class FetchStrongholds : MonoBehaviour {
 	public GameObject MatchesGrid;
 
 	public void Fetch() {
-		WWWForm form = new WWWForm();
-		form.AddField("userid", PlayerPrefs.GetInt("UserID"));
-		StartCoroutine(DoFetch(new WWW("http://game-server.example/strongholds.php", form)));
+		StartCoroutine(Load("strongholds.php", AddPlayers));
 	}
 
-	IEnumerator DoFetch(WWW wwwform) {
-		yield return wwwform;
-		if (wwwform.error != null) {
-			Debug.Log(wwwform.error);
-			yield break;
-		}
+	public void FetchMyRecords() {
+		StartCoroutine(Load("records.php", AddRecords));
+	}
 
-		JSONArray players = JSON.Parse(wwwform.data)["players"].AsArray;
+	IEnumerator Load(string page, System.Action<JSONNode> show) {
+		WWWForm form = new WWWForm();
+		form.AddField("userid", PlayerPrefs.GetInt("UserID"));
+		WWW wwwform = new WWW("http://game-server.example/" + page, form);
+
+		yield return wwwform;
+		if (wwwform.error == null) {
+			show(JSON.Parse(wwwform.data));
+		} else {
+			Debug.Log(wwwform.error);
+		}
+	}
+
+	void AddPlayers(JSONNode N) {
+		JSONArray players = N["players"].AsArray;
 		for(int i = 0; i < players.Count; i++)
 		{
 			int userid = players[i]["userid"].AsInt;
@@ -34,20 +43,8 @@ public class FetchStrongholds : MonoBehaviour {
 		}
 	}
 
-	public void FetchMyRecords() {
-		WWWForm form = new WWWForm();
-		form.AddField("userid", PlayerPrefs.GetInt("UserID"));
-		StartCoroutine(DoFetchMyRecords(new WWW("http://game-server.example/records.php", form)));
-	}
-
-	IEnumerator DoFetchMyRecords(WWW wwwform) {
-		yield return wwwform;
-		if (wwwform.error != null) {
-			Debug.Log(wwwform.error);
-			yield break;
-		}
-
-		JSONArray records = JSON.Parse(wwwform.data)["records"].AsArray;
+	void AddRecords(JSONNode N) {
+		JSONArray records = N["records"].AsArray;
 		for(int i = 0; i < records.Count; i++)
 		{
 			AddBlock(MatchesGrid, records[i]["username"].Value + " " + records[i]["amount"].Value);
