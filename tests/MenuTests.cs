@@ -113,6 +113,13 @@ public class MenuTests
 		Assert.Contains("achievements: ACH_PILOT 100%", printed);
 		Assert.Contains("analytics: openedAchievements username=", printed);
 		Assert.Contains("leaderboard: LEADER_BATTLES 42", printed);
+
+		// remembered: the next start signs in quietly when asked
+		PlayerPrefs.DeleteKey("MyUserName");
+		s.Restart();
+		s.Do("wait 0.5", "call UI Root GameNetworkScript.QuietlySignInGoogle", "wait 0.1");
+		Assert.Equal("avatar/g-gina.png", PlayerPrefs.GetString("GoogleAvatarUrl"));
+		Assert.Equal("100", s.Label("TrophyLabel"));
 	}
 
 	[Fact]
