@@ -11,7 +11,9 @@ static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
-			string output = Game.Run(line);
+			string output;
+			try { output = Game.Run(line); }
+			catch (FormatException) { output = "not a number: " + line; }
 			if (output != "") Console.WriteLine(output);
 		}
 	}

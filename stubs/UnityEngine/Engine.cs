@@ -142,7 +142,6 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = CloneTree(source, map);
 			copy.name = source.name + "(Clone)";
-			copy.transform.SetParent(null, false);
 			foreach (Component c in map.Values.OfType<Component>()) Remap(c, map);
 			foreach (Transform t in copy.transform.SelfAndDescendants())
 				foreach (MonoBehaviour b in t.gameObject.components.OfType<MonoBehaviour>())
