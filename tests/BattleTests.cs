@@ -6,8 +6,6 @@ using Xunit;
 // power and money, winning and losing, the tutorial.
 public class BattleTests
 {
-	static Health Mine(string name) => Object.FindObjectsOfType<Health>().First(h => h.name == name && h.IsOwner);
-	static Health Enemy(string name) => Object.FindObjectsOfType<Health>().First(h => h.name == name && !h.IsOwner);
 	static Vector3 Camera => UnityEngine.Camera.main.transform.position;
 	static PowerBars Bars => Session.Get<PowerBars>("UI Root");
 
@@ -48,7 +46,7 @@ public class BattleTests
 		Assert.NotNull(GameObject.Find("UI Root").GetComponent("AI" + level));
 		s.Do("wait " + seconds);
 		Assert.True(s.Lines("object ").Count(l => l.Contains(" enemy ")) >= 4);
-		Assert.True(Mine("maintower").TotalHealth < 100);
+		Assert.True(Session.Mine("maintower").TotalHealth < 100);
 		Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
 	}
 
@@ -57,16 +55,16 @@ public class BattleTests
 	{
 		using var s = new Session();
 		s.StartLevel(1);
-		Mine("maintower").TotalHealth = 100000;
+		Session.Mine("maintower").TotalHealth = 100000;
 		AI1 ai = Session.Get<AI1>("UI Root");
 		s.Do("wait 137");
 		Assert.False(ai.RageMode);
 		s.Do("wait 3");
 		Assert.True(ai.RageMode);
-		int before = Mine("maintower").TotalHealth;
+		int before = Session.Mine("maintower").TotalHealth;
 		s.Do("wait 48");
 		Assert.InRange(ai.RageTime, 1, 5);
-		Assert.True(Mine("maintower").TotalHealth < before);
+		Assert.True(Session.Mine("maintower").TotalHealth < before);
 	}
 
 	[Fact]
@@ -123,10 +121,10 @@ public class BattleTests
 		s.Place("BasicCannon", -580);
 		Rebar[] verts = Object.FindObjectsOfType<Rebar>().Where(r => r.name == "RebarVert(Clone)").OrderBy(r => r.transform.position.y).ToArray();
 		// on a settled piece a rebar stays where it was put; an unsettled pair lines up
-		Assert.Equal(new Vector3(90.5f, 8.5f, 0), Mine("RebarHori(Clone)").transform.position);
+		Assert.Equal(new Vector3(90.5f, 8.5f, 0), Session.Mine("RebarHori(Clone)").transform.position);
 		Assert.Equal(new[] { 90, 95.3, 95.3 }, verts.Select(r => System.Math.Round(r.transform.position.x, 1)));
 		Assert.All(verts, r => Assert.True(r.Hit));
-		Assert.Equal(new Vector3(88, 10.5f, 0), Mine("Cannon(Clone)").transform.position);
+		Assert.Equal(new Vector3(88, 10.5f, 0), Session.Mine("Cannon(Clone)").transform.position);
 	}
 
 	[Fact]
@@ -183,13 +181,13 @@ public class BattleTests
 		Assert.Equal("0", s.Label("SelectedAmmo/BulletsAmount"));
 		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").BulletsShot);
 		s.Do("wait 10");
-		Assert.Equal(90, Enemy("maintower(Clone)").TotalHealth);
+		Assert.Equal(90, Session.Enemy("maintower(Clone)").TotalHealth);
 
 		// with no stock left nothing is fired; turning stops at the barrel's limit
 		s.Do("click FireButton", "press CannonRight", "wait 3");
 		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").BulletsShot);
-		Assert.Equal(100, Mine("Cannon(Clone)").GetComponent<Cannon>().BarrelAngle);
-		Assert.False(Mine("Cannon(Clone)").GetComponent<Cannon>().IsMovingRight);
+		Assert.Equal(100, Session.Mine("Cannon(Clone)").GetComponent<Cannon>().BarrelAngle);
+		Assert.False(Session.Mine("Cannon(Clone)").GetComponent<Cannon>().IsMovingRight);
 	}
 
 	[Fact]
@@ -205,7 +203,7 @@ public class BattleTests
 		int power = Bars.CurrentPower;
 		s.Do("click Cannon(Clone)", "press CannonRight", "wait 0.46", "release CannonRight", "click FireButton", "wait 14");
 		Assert.Contains("text over powerplant(Clone): /?&!@{0#/", s.Look());
-		Light spark = Enemy("powerplant(Clone)").transform.Find("EMPstatic(Clone)").GetComponent<Light>();
+		Light spark = Session.Enemy("powerplant(Clone)").transform.Find("EMPstatic(Clone)").GetComponent<Light>();
 		float flicker = spark.intensity;
 		s.Do("wait 0.1");
 		Assert.InRange(spark.intensity, 1.5f, 1.85f);
@@ -230,7 +228,7 @@ public class BattleTests
 		Assert.Contains("button AirplaneFireButton (disabled)", s.Look());
 
 		s.Do("click AirLiftUp", "wait 1");
-		Airplane plane = Mine("AirPlane(Clone)").GetComponent<Airplane>();
+		Airplane plane = Session.Mine("AirPlane(Clone)").GetComponent<Airplane>();
 		Assert.True(plane.transform.position.y >= 30);
 		Assert.Contains("button AirplaneFireButton\n", s.Look());
 		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").AircraftsShot);
@@ -254,7 +252,7 @@ public class BattleTests
 		s.Do("wait 12", "click AirPlane(Clone)", "click AirLiftUp", "wait 12", "press AirRotRight", "wait 2", "release AirRotRight", "wait 3");
 		Engine.Errors.Clear();
 		Assert.Null(GameObject.Find("AirPlane(Clone)"));
-		Assert.Equal(30, Enemy("powerplant(Clone)").TotalHealth);
+		Assert.Equal(30, Session.Enemy("powerplant(Clone)").TotalHealth);
 	}
 
 	[Fact]
@@ -265,13 +263,13 @@ public class BattleTests
 		Base(s);
 		s.Place("ShortRangeMissileIcon", -450);
 		s.Do("click Missile(Clone)", "wait 1");
-		Missile missile = Mine("Missile(Clone)").GetComponent<Missile>();
+		Missile missile = Session.Mine("Missile(Clone)").GetComponent<Missile>();
 		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").MissilesShot);
 		Assert.Equal(missile.transform.position.x, Camera.x, 1);
 		Assert.True(missile.GetComponent<Flight>().Fuel < 60);
 		s.Do("press MissileRotRight", "wait 1.2", "release MissileRotRight", "wait 8");
 		Assert.True(missile == null);
-		Assert.Equal(60, Enemy("maintower(Clone)").TotalHealth);
+		Assert.Equal(60, Session.Enemy("maintower(Clone)").TotalHealth);
 	}
 
 	[Fact]
@@ -279,9 +277,9 @@ public class BattleTests
 	{
 		using var s = new Session();
 		s.StartLevel(4);
-		Mine("maintower").TotalHealth = 100000;
+		Session.Mine("maintower").TotalHealth = 100000;
 		s.Do("wait 121");
-		Transform missile = Enemy("Missile2(Clone)").transform;
+		Transform missile = Session.Enemy("Missile2(Clone)").transform;
 		Assert.NotNull(missile.GetComponent<MissileAI>());
 		Vector3 last = missile.position;
 		for (int i = 0; i < 30 && missile != null; i++, s.Do("wait 0.5")) last = missile.position;
@@ -302,7 +300,7 @@ public class BattleTests
 		s.Place("ShieldGenerator", 650);
 		s.Do("click AirPlane(Clone)", "click AirLiftUp");
 		Engine.Errors.Clear();
-		Health plane = Mine("AirPlane(Clone)");
+		Health plane = Session.Mine("AirPlane(Clone)");
 		s.Do("wait 5");
 		Assert.True(plane == null || plane.TotalHealth < 40);
 		Assert.Contains(Object.FindObjectsOfType<FlakBullet>(), f => f.transform.position.x < 0);
@@ -315,10 +313,10 @@ public class BattleTests
 		s.StartLevel(4);
 		Base(s);
 		s.Place("LaserCannon", -600);
-		Laser laser = Mine("Laser(Clone)").GetComponent<Laser>();
-		Mine("maintower").TotalHealth = 100000;
+		Laser laser = Session.Mine("Laser(Clone)").GetComponent<Laser>();
+		Session.Mine("maintower").TotalHealth = 100000;
 		s.Do("wait 121");
-		Health missile = Enemy("Missile2(Clone)");
+		Health missile = Session.Enemy("Missile2(Clone)");
 		for (int i = 0; i < 40 && missile != null && laser.Target == null; i++) s.Do("wait 0.5");
 		Assert.Same(missile.gameObject, laser.Target);
 		Assert.True(missile.TotalHealth < 20);

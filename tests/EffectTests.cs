@@ -5,8 +5,6 @@ using Xunit;
 // The parts that the scenes and prefabs carry.
 public class EffectTests
 {
-	static Health Mine(string name) => Object.FindObjectsOfType<Health>().First(h => h.name == name && h.IsOwner);
-	static Health Enemy(string name) => Object.FindObjectsOfType<Health>().First(h => h.name == name && !h.IsOwner);
 
 	[Fact]
 	public void MenuGridAndAvatar()
@@ -44,13 +42,13 @@ public class EffectTests
 		s.Place("MoneyGenIcon", -150);
 		s.Place("PowerPlantIcon", -250);
 		s.Place("ComTowerIcon", -350);
-		Transform dish = Mine("ComTower(Clone)").transform.Find("Dish");
+		Transform dish = Session.Mine("ComTower(Clone)").transform.Find("Dish");
 		float turned = dish.localRotation.eulerAngles.y;
 		s.Do("wait 1");
 		Assert.Equal(90, (dish.localRotation.eulerAngles.y - turned + 360) % 360, 1);
 
 		s.Place("RebarVertIcon", -600);
-		Mine("RebarVert(Clone)").transform.rotation = Quaternion.Euler(0, 0, 80);
+		Session.Mine("RebarVert(Clone)").transform.rotation = Quaternion.Euler(0, 0, 80);
 		s.Do("call MoneyGenerator(Clone) Health.DoDamage 50", "wait 0.1");
 		Assert.DoesNotContain("RebarVert(Clone)", s.Look());
 		Assert.DoesNotContain("MoneyGenerator(Clone)", s.Look());
@@ -74,15 +72,15 @@ public class EffectTests
 		Assert.Equal("maintower(Clone)", bomb.transform.parent.name);
 		s.Do("wait 10");
 		Assert.True(bomb == null);
-		Assert.Equal(60, Enemy("maintower(Clone)").TotalHealth);
+		Assert.Equal(60, Session.Enemy("maintower(Clone)").TotalHealth);
 
 		s.Do("click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "click FireButton", "wait 4.1");
 		Assert.Equal("Long Range Bullet", s.Label("SelectedAmmo/BulletLabel"));
 		AutoBullet shell = Object.FindObjectsOfType<AutoBullet>().Single();
-		Assert.Same(Enemy("Cannon(Clone)").gameObject, shell.HittingObject);
+		Assert.Same(Session.Enemy("Cannon(Clone)").gameObject, shell.HittingObject);
 		// it turns back toward the cannon, and the tower stands in its way
 		s.Do("wait 8");
-		Assert.Equal(45, Enemy("maintower(Clone)").TotalHealth);
+		Assert.Equal(45, Session.Enemy("maintower(Clone)").TotalHealth);
 	}
 
 	[Fact]

@@ -51,6 +51,10 @@ sealed class Session : IDisposable
 
 	public static T Get<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>().First(c => c.name == name);
 
+	/// <summary>My object, or the enemy's, by name.</summary>
+	public static Health Mine(string name) => UnityEngine.Object.FindObjectsOfType<Health>().First(h => h.name == name && h.IsOwner);
+	public static Health Enemy(string name) => UnityEngine.Object.FindObjectsOfType<Health>().First(h => h.name == name && !h.IsOwner);
+
 	/// <summary>Another device starts the game, with the same server.</summary>
 	public void SwitchDevice(string device)
 	{

@@ -6,7 +6,6 @@ using Xunit;
 // Building my stronghold, and battles against the strongholds other players saved.
 public class StrongholdTests
 {
-	static Health Enemy(string name) => UnityEngine.Object.FindObjectsOfType<Health>().First(h => h.name == name && !h.IsOwner);
 
 	// bob's saved stronghold: a cannon 20 in front of his capital and a power plant behind it
 	static void BobsStronghold(Session s)
@@ -53,7 +52,7 @@ public class StrongholdTests
 		Assert.Equal("bob", s.Label("EnemyName"));
 		Assert.Equal("1.jpg", Session.Get<DownloadTexture>("EnemyAvatar").url);
 		Assert.Contains("object Cannon(Clone) (330.0, 1.6) enemy", s.Look());
-		Assert.NotNull(Enemy("Cannon(Clone)").GetComponent<AiCannon>());
+		Assert.NotNull(Session.Enemy("Cannon(Clone)").GetComponent<AiCannon>());
 
 		// the AI answers damage to its capital with its heaviest fire
 		s.Do("wait 4", "call maintower(Clone) Health.DoDamage 40", "wait 5");
@@ -101,7 +100,7 @@ public class StrongholdTests
 		me.BulletsShot = bullets;
 		me.MissilesShot = missiles;
 		me.AircraftsShot = aircraft;
-		Enemy("maintower(Clone)").DoDamage(damage);
+		Session.Enemy("maintower(Clone)").DoDamage(damage);
 		s.Do("wait 5");
 		Assert.Equal(level, Session.Get<PlayerAI>("UI Root").FightingLevelNow);
 	}
