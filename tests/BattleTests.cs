@@ -10,12 +10,8 @@ public class BattleTests
 	static PowerBars Bars => Session.Get<PowerBars>("UI Root");
 
 	// Power plants, money generator, com tower, battle lab and launch pad: what aircraft and missiles need.
-	static void Base(Session s)
-	{
-		PlayerPrefs.SetInt("Money", 2000);
-		foreach (var (icon, drag) in new[] { ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("PowerPlantIcon", 150), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("LaunchPadIcon", -450) })
-			s.Place(icon, drag);
-	}
+	static void Base(Session s) =>
+		s.Build(2000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("PowerPlantIcon", 150), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("LaunchPadIcon", -450));
 
 	[Fact]
 	public void IntroTweensFromTheEnemyTowerThenGivesBackControl()
@@ -107,11 +103,7 @@ public class BattleTests
 	{
 		using var s = new Session();
 		s.StartLevel(1);
-		PlayerPrefs.SetInt("Money", 1000);
-		s.Place("MoneyGenIcon", -150);
-		s.Place("PowerPlantIcon", -250);
-		s.Place("ComTowerIcon", -350);
-		s.Place("RebarVertIcon", -600);
+		s.Build(1000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("RebarVertIcon", -600));
 		s.Do("click BasicCannon", "drag -600", "wait 0.1");
 		Assert.NotNull(s.Label("CannotPlaceHere"));
 		s.Do("click CancelPlacement", "drag 600");
@@ -173,10 +165,7 @@ public class BattleTests
 	{
 		using var s = new Session();
 		s.StartLevel(1);
-		PlayerPrefs.SetInt("Money", 1000);
-		s.Place("MoneyGenIcon", -150);
-		s.Place("PowerPlantIcon", -250);
-		s.Place("BasicCannon", -350);
+		s.Build(1000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("BasicCannon", -350));
 		s.Do("wait 12", "click BasicBUlletIcon", "click Cannon(Clone)", "press CannonRight", "wait 1.72", "release CannonRight", "click FireButton");
 		Assert.Equal("0", s.Label("SelectedAmmo/BulletsAmount"));
 		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").BulletsShot);
@@ -195,9 +184,7 @@ public class BattleTests
 	{
 		using var s = new Session();
 		s.StartLevel(1);
-		PlayerPrefs.SetInt("Money", 1000);
-		foreach (var (icon, drag) in new[] { ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("BasicCannon", -680) })
-			s.Place(icon, drag);
+		s.Build(1000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("BasicCannon", -680));
 		s.Do("wait 12", "click EMPBombIcon", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo");
 		Assert.Equal("EMP Bomb", s.Label("SelectedAmmo/BulletLabel"));
 		int power = Bars.CurrentPower;

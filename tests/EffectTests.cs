@@ -38,10 +38,7 @@ public class EffectTests
 		UIFollowTarget bubble = Object.FindObjectsOfType<UIFollowTarget>().Single(f => f.target.name == "maintower");
 		Assert.Equal("HUD", bubble.transform.parent.name);
 
-		PlayerPrefs.SetInt("Money", 1000);
-		s.Place("MoneyGenIcon", -150);
-		s.Place("PowerPlantIcon", -250);
-		s.Place("ComTowerIcon", -350);
+		s.Build(1000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350));
 		Transform dish = Session.Mine("ComTower(Clone)").transform.Find("Dish");
 		float turned = dish.localRotation.eulerAngles.y;
 		s.Do("wait 1");
@@ -62,9 +59,7 @@ public class EffectTests
 	{
 		using var s = new Session();
 		s.StartLevel(1);
-		PlayerPrefs.SetInt("Money", 1000);
-		foreach (var (icon, drag) in new[] { ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("BasicCannon", -450) })
-			s.Place(icon, drag);
+		s.Build(1000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("BasicCannon", -450));
 		s.Do("wait 12", "click TriBombIcon", "click LongRangeBulletIcon", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo");
 		Assert.Equal("Tri Bomb", s.Label("SelectedAmmo/BulletLabel"));
 		s.Do("click Cannon(Clone)", "press CannonRight", "wait 1.72", "release CannonRight", "click FireButton", "wait 6");
@@ -88,9 +83,7 @@ public class EffectTests
 	{
 		using var s = new Session();
 		s.StartLevel(1);
-		PlayerPrefs.SetInt("Money", 2000);
-		foreach (var (icon, drag) in new[] { ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("AdvancedPowerGen", 550), ("ShieldGenerator", 650) })
-			s.Place(icon, drag);
+		s.Build(2000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("AdvancedPowerGen", 550), ("ShieldGenerator", 650));
 		s.Do("wait 3");
 		Assert.Contains("I hit something: FlakBullet(Clone)", s.Logged.ToString());
 		Assert.NotEmpty(Object.FindObjectsOfType<FlakBullet>());

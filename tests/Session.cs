@@ -94,6 +94,13 @@ sealed class Session : IDisposable
 		return result;
 	}
 
+	/// <summary>Tops up the battle's money and places the buildings, in order.</summary>
+	public void Build(int money, params (string icon, int drag)[] buildings)
+	{
+		PlayerPrefs.SetInt("Money", money);
+		foreach ((string icon, int drag) in buildings) Place(icon, drag);
+	}
+
 	public void Dispose()
 	{
 		Console.SetOut(console);
