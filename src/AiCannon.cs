@@ -6,9 +6,14 @@ using UnityEngine;
 //scripts fire it
 public class AiCannon : MonoBehaviour {
 
+	GameObject target;
+
+	void Start () {
+		target = GameObject.Find("UI Root").GetComponent<MasterGUI>().MyCapitalTower;
+	}
+
 	void Update () {
 		Cannon cannon = GetComponent<Cannon>();
-		GameObject target = GameObject.Find("UI Root").GetComponent<MasterGUI>().MyCapitalTower;
 		float dist = Mathf.Abs(transform.position.x - target.transform.position.x);
 		float speed = cannon.ShootVelocityBullet;
 

@@ -8,13 +8,17 @@ public class Health : MonoBehaviour {
 
 	public int TotalHealth = 100;
 	public bool IsOwner;
+	GameObject uiRoot;
+
+	void Start () {
+		uiRoot = GameObject.Find("UI Root");
+	}
 
 	public void DoDamage(int amount) {
 		TotalHealth -= amount;
 	}
 
 	void Update () {
-		GameObject uiRoot = GameObject.Find("UI Root");
 		MasterGUI master = uiRoot == null ? null : uiRoot.GetComponent<MasterGUI>();
 
 		if(master != null && master.MyCapitalTower == gameObject)

@@ -6,11 +6,15 @@ using UnityEngine;
 public class MissileAI : MonoBehaviour {
 
 	public float TurnSpeed = 1.5f;
+	GameObject target;
+
+	void Start () {
+		target = GameObject.Find("UI Root").GetComponent<MasterGUI>().MyCapitalTower;
+	}
 
 	void Update () {
 		if (!GetComponent<Flight>().IsLaunched) return;
 
-		GameObject target = GameObject.Find("UI Root").GetComponent<MasterGUI>().MyCapitalTower;
 		Vector3 dif = target.transform.position - transform.position;
 		float angle = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
 
