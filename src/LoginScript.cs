@@ -128,6 +128,7 @@ public class LoginScript : MonoBehaviour
     {
 
         string simid = SystemInfo.deviceUniqueIdentifier;
+        LogUsername.text = username;
 
         Debug.Log("working register or login - just username");
         string url = "http://www.game.example/login-check.php";
@@ -498,7 +499,7 @@ public class LoginScript : MonoBehaviour
 
             if (status == 1)
             {
-                PlayerPrefs.SetString("MyUserName", LogUsername.text);
+                PlayerPrefs.SetString("MyUserName", un);
                 PlayerPrefs.SetFloat("MyMoney", 0f);
                 PlayerPrefs.SetString("MyColor", "000000");
                 PlayerPrefs.SetFloat("PlayTime", 0f);
