@@ -140,6 +140,7 @@ public class PowerBars : MonoBehaviour
     {
     	
     	if( AlreadyWonLost == false ){
+			AlreadyWonLost = true;
     	
 			NGUITools.SetActive(WinLoseWindow,true);
 			NGUITools.SetActive(Stars,false);
@@ -193,43 +194,43 @@ public class PowerBars : MonoBehaviour
 		
     	int TotalObjects = GetComponent<MasterGUI>().TotalObjectsBuilt;
     	int FinalCoinAmount = 0;
-    	if( TotalObjects <= 15 ){ FinalCoinAmount = 8; }
-    	else if( TotalObjects <= 13 ){ FinalCoinAmount = 7; }
-    	else if( TotalObjects <= 12 ){ FinalCoinAmount = 6; }
-    	else if( TotalObjects <= 10 ){ FinalCoinAmount = 5; }
-    	else if( TotalObjects <= 8 ){ FinalCoinAmount = 4; }
-    	else if( TotalObjects <= 6 ){ FinalCoinAmount = 3; }
+    	if( TotalObjects <= 2 ){ FinalCoinAmount = 1; }
     	else if( TotalObjects <= 4 ){ FinalCoinAmount = 2; }
-    	else if( TotalObjects <= 2 ){ FinalCoinAmount = 1; }
+    	else if( TotalObjects <= 6 ){ FinalCoinAmount = 3; }
+    	else if( TotalObjects <= 8 ){ FinalCoinAmount = 4; }
+    	else if( TotalObjects <= 10 ){ FinalCoinAmount = 5; }
+    	else if( TotalObjects <= 12 ){ FinalCoinAmount = 6; }
+    	else if( TotalObjects <= 13 ){ FinalCoinAmount = 7; }
+    	else if( TotalObjects <= 15 ){ FinalCoinAmount = 8; }
     	else{ FinalCoinAmount = Mathf.Clamp(TotalObjects, 0, 25); };
 		
 		if( TotalObjects >= 3 ){
-	        if (min <= 5) {
-	            FinalCoinAmount = FinalCoinAmount + 3;
-	        }
-	        else if (min <= 4) {
-	        	FinalCoinAmount = FinalCoinAmount + 5;
-	        }
-	        else if (min <= 3) {
-	        	FinalCoinAmount = FinalCoinAmount + 6;
-	        }
-	        else if (min <= 2.5) {
-	        	FinalCoinAmount = FinalCoinAmount + 7;
-	        }
-	        else if (min <= 2) {
-	        	FinalCoinAmount = FinalCoinAmount + 8;
-	        }
-	        else if (min <= 1.75) {
-	        	FinalCoinAmount = FinalCoinAmount + 9;
-	        }
-	        else if (min <= 1.25) {
-	        	FinalCoinAmount = FinalCoinAmount + 10;
+	        if (min <= 0.50f) {
+	        	FinalCoinAmount = FinalCoinAmount + 12;
 	        }
 	        else if (min <= 1) {
 	        	FinalCoinAmount = FinalCoinAmount + 11;
 	        }
-	        else if (min <= 0.50f) {
-	        	FinalCoinAmount = FinalCoinAmount + 12;
+	        else if (min <= 1.25) {
+	        	FinalCoinAmount = FinalCoinAmount + 10;
+	        }
+	        else if (min <= 1.75) {
+	        	FinalCoinAmount = FinalCoinAmount + 9;
+	        }
+	        else if (min <= 2) {
+	        	FinalCoinAmount = FinalCoinAmount + 8;
+	        }
+	        else if (min <= 2.5) {
+	        	FinalCoinAmount = FinalCoinAmount + 7;
+	        }
+	        else if (min <= 3) {
+	        	FinalCoinAmount = FinalCoinAmount + 6;
+	        }
+	        else if (min <= 4) {
+	        	FinalCoinAmount = FinalCoinAmount + 5;
+	        }
+	        else if (min <= 5) {
+	            FinalCoinAmount = FinalCoinAmount + 3;
 	        }
 	        else{
 	        	FinalCoinAmount = FinalCoinAmount + 3;
@@ -244,6 +245,7 @@ public class PowerBars : MonoBehaviour
     public void Win()
     {
     	if( AlreadyWonLost == false ){
+			AlreadyWonLost = true;
     		
 			NGUITools.SetActive(WinLoseWindow,true);
 			NGUITools.SetActive(Stars,true);
