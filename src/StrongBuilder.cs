@@ -156,9 +156,9 @@ public class StrongBuilder : MonoBehaviour {
 			fy = fy;
 		}
 
-		// build from user-saved layout
+		// build from user-saved layout; another player's layout is mirrored to face me
 		GameObject _rock; 
-		Vector3 myLoc = new Vector3(EnemyCapital.transform.position.x-fx,fy,0);
+		Vector3 myLoc = new Vector3(EnemyCapital.transform.position.x+(owner ? -fx : fx),fy,0);
 		_rock = ((Object)Instantiate(Resources.Load(name))) as GameObject;
 		_rock.tag = "UserObject";
 		_rock.transform.position = myLoc;
