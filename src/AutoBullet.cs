@@ -37,7 +37,7 @@ public class AutoBullet : MonoBehaviour {
 	}
 	
 	public void FindEnemy() { 
-		// When several enemy cannons are inside the 300 unit radius, the last one found wins; none
+		// Aims at the side that did not fire it. When several enemy cannons are inside the 300 unit radius, the last one found wins; none
 		// found leaves HittingObject null.
 		Collider2D[] Hits = Physics2D.OverlapCircleAll(transform.position, 300f);
 		foreach(Collider2D hit in Hits) {
@@ -46,7 +46,7 @@ public class AutoBullet : MonoBehaviour {
 				bool owner = Hpp.IsOwner;
 				string objname = hit.gameObject.name;
 				
-				if(owner == false) {
+				if(owner == GetComponent<Bullet>().IsAI) {
 					// Matches on the instantiated prefab names, so a renamed prefab is never
 					// targeted.
 					if(objname == "Cannon(Clone)" || objname == "TallCannon(Clone)" || objname == "Laser(Clone)" || objname == "AntiAirCannon(Clone)") {
