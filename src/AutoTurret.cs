@@ -127,6 +127,8 @@ public class AutoTurret : MonoBehaviour {
 			newobj = Instantiate(Resources.Load("FlakBullet")) as GameObject;
 		}
 		
+		newobj.GetComponent<FlakBullet>().HittingObject = thishit != null ? thishit.gameObject : null;
+		
 		//clone shoot
 		
 		newobj.transform.rotation = CannonBarrel.transform.rotation;
