@@ -46,11 +46,12 @@ public class PowerGen : MonoBehaviour {
 		staticElec.transform.parent = transform;
 		staticElec.transform.position = transform.position;
 		gameObject.GetComponent<HudTextRender>().Text("/?&!@{0#/",Color.red,20.0f);
-		UIRoot.GetComponent<PowerBars>().SubPower(PowerCreated);
+		bool mine = gameObject.GetComponent<Health>().IsOwner; // only the owner's power bar changes
+		if( mine ) UIRoot.GetComponent<PowerBars>().SubPower(PowerCreated);
 		yield return new WaitForSeconds(20);
 		gameObject.GetComponent<HudTextRender>().Text("+"+PowerCreated,Color.green,2.0f);
 		Destroy(staticElec);
-		UIRoot.GetComponent<PowerBars>().AddPower(PowerCreated);
+		if( mine ) UIRoot.GetComponent<PowerBars>().AddPower(PowerCreated);
 	}
 	
 	void TextPopup(){
