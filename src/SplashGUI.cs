@@ -12,6 +12,8 @@ public class SplashGUI : MonoBehaviour {
 	public GameObject SetPasswordArea;
 
 	void Start () {
+		// back from the tutorial: the levels open are those open before it
+		if (PlayerPrefs.GetInt("Level") >= 9999) PlayerPrefs.SetInt("Level", PlayerPrefs.GetInt("LevelBeforeTutorial"));
 		bool loggedIn = PlayerPrefs.GetInt("Authenticated") != 0;
 		NGUITools.SetActive(LoginView, !loggedIn);
 		NGUITools.SetActive(MainView, loggedIn);
@@ -36,6 +38,7 @@ public class SplashGUI : MonoBehaviour {
 	}
 
 	public void StartTutorial() {
+		PlayerPrefs.SetInt("LevelBeforeTutorial", PlayerPrefs.GetInt("Level"));
 		PlayerPrefs.SetInt("Level", 9999);
 		StartBattle(0, 0);
 	}
