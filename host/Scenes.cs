@@ -169,6 +169,8 @@ static class Scenes
 		unlock.TriBombIcon = Ammo(ammo, "TriBombIcon", "TriBomb", 8);
 		unlock.EMPBombIcon = Ammo(ammo, "EMPBombIcon", "EMPBomb", 10);
 		unlock.SmallNukeIcon = Ammo(ammo, "SmallNukeIcon", "SmallNuke", 25);
+		// BuyAmmo writes its name and price over a placement under way, so an ammo tap ends it
+		foreach (AmmoPurchase a in ammo.GetComponentsInChildren<AmmoPurchase>()) a.GetComponent<UIButton>().onClick.Add(new EventDelegate(master, "EndPlacement"));
 
 		GameObject selected = Button("SelectedAmmo", root);
 		ChangeAmmo change = selected.With<ChangeAmmo>(c =>

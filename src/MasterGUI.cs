@@ -68,7 +68,7 @@ public class MasterGUI : MonoBehaviour {
 		EndPlacement();
 	}
 
-	void EndPlacement() {
+	public void EndPlacement() {
 		PointerPlace pointer = PlacementExactLocation.GetComponent<PointerPlace>();
 		Destroy(pointer.GhostObject);
 		pointer.GhostObject = null;
