@@ -59,8 +59,8 @@ static class Scenes
 		researcher.ResearchGrid.With<ResetGrid>();
 		researcher.researchNotification = UI("ResearchNotification", main);
 		Label("ResearchCount", researcher.researchNotification);
-		researcher.coinLabel = Label("CoinLabel", main);
-		researcher.coinLabel2 = Label("CoinLabel2", main);
+		researcher.coinLabel = login.TrophyLabel;
+		researcher.coinLabel2 = login.ResearchCoins;
 		researcher.coinLabel2.gameObject.With<TweenColor>(t => { t.from = Color.yellow; t.enabled = false; });
 		researcher.coinLabel2.gameObject.With<TweenScale>(t => { t.from = new Vector3(1.5f, 1.5f, 1); t.enabled = false; });
 
