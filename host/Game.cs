@@ -41,6 +41,7 @@ public static class Game
 			case "type":
 			case "call":
 				Engine.Command(() => output = Act(verb, rest));
+				if (verb != "call") Engine.Frame(); // a tap takes a frame
 				break;
 			default: return "unknown command: " + verb;
 		}
@@ -88,8 +89,9 @@ public static class Game
 		Component c = go?.GetComponent(type);
 		if (c == null) return "no " + type + " on " + name;
 		string[] args = w.Skip(i + 1).ToArray();
-		MethodInfo m = c.GetType().GetMethods().First(x => x.Name == method && x.GetParameters().Length == args.Length);
-		object[] values = m.GetParameters().Select((p, k) => Convert.ChangeType(args[k], p.ParameterType, Inv)).ToArray();
+		MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && args.Length <= x.GetParameters().Length && args.Length >= x.GetParameters().Count(p => !p.IsOptional));
+		if (m == null) return "no " + type + "." + method + " with " + args.Length + " arguments";
+		object[] values = m.GetParameters().Select((p, k) => k < args.Length ? Convert.ChangeType(args[k], p.ParameterType, Inv) : p.DefaultValue).ToArray();
 		return m.Invoke(c, values)?.ToString() ?? "";
 	}
 
@@ -125,7 +127,7 @@ public static class Game
 			if (l.text != "" && l.transform.parent?.GetComponent<UIInput>() == null)
 				s.AppendLine("label " + (l.transform.parent?.GetComponent<UIButton>() != null ? l.transform.parent.name + "/" : "") + l.name + ": " + l.text + (l.color == Color.white ? "" : " (" + l.color + ")"));
 		foreach (UIInput i in UnityEngine.Object.FindObjectsOfType<UIInput>())
-			s.AppendLine("input " + i.name + ": " + i.value);
+			s.AppendLine("input " + i.name + ": " + (i.label != null ? i.label.text : i.value));
 		foreach (UIButton b in UnityEngine.Object.FindObjectsOfType<UIButton>())
 			s.AppendLine("button " + b.name + (b.isEnabled ? "" : " (disabled)") + (b.transform.Find("LOCK")?.gameObject.activeSelf == true ? " (locked)" : ""));
 		foreach (UI2DSprite b in UnityEngine.Object.FindObjectsOfType<UI2DSprite>())
