@@ -124,7 +124,7 @@ static class Prefabs
 		go.With<SpriteRenderer>();
 		go.With<BoxCollider>(b => b.size = new Vector3(w, h, 1));
 		go.With<BoxCollider2D>(b => b.size = new Vector2(w, h));
-		if (body) go.With<Rigidbody>(r => { r.isKinematic = true; r.useGravity = false; });
+		if (body) go.With<Rigidbody>(r => r.isKinematic = true);
 		go.With<PhotonView>();
 		go.With<Health>(x => x.TotalHealth = health);
 		go.With<HudTextRender>(x => x.prefab = (GameObject)Resources.Load("HUDText"));

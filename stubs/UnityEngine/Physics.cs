@@ -2,7 +2,8 @@
 // axis-aligned boxes, and each frame both sides of a pair that has just begun to touch get
 // OnCollisionEnter / OnCollisionEnter2D / OnTriggerEnter once, when at least one of them has a
 // body that is not kinematic. A body parented to another object rides with it. Objects on the UI
-// layer (5) take no part, as NGUI's own camera keeps them apart.
+// layer (5) take no part, as NGUI's own camera keeps them apart. A falling body stops on the top of
+// a solid box it comes down on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -192,6 +193,7 @@ namespace UnityEngine
 						if (lo.x > hi.x || lo.y > hi.y || lo.z > hi.z) continue;
 						now.Add((a, b));
 						if (!touching.Contains((a, b))) begun.Add((a, b, (lo + hi) * 0.5f));
+						if (!Rest(a, boxes[i], b, boxes[j])) Rest(b, boxes[j], a, boxes[i]);
 					}
 			}
 			touching = now;
@@ -200,6 +202,16 @@ namespace UnityEngine
 				Touch(a, b, point);
 				Touch(b, a, point);
 			}
+		}
+
+		// A falling body that meets a solid box with its centre above the box's top is set on that top.
+		static bool Rest(Component self, Box s, Component other, Box o)
+		{
+			Rigidbody rb = self.GetComponent<Rigidbody>();
+			if (!(self is Collider c && other is Collider oc) || c.isTrigger || oc.isTrigger || rb == null || rb.isKinematic || rb.velocity.y >= 0 || s.c.y < o.Max.y) return false;
+			self.transform.position += new Vector3(0, o.Max.y - s.Min.y, 0);
+			rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
+			return true;
 		}
 
 		static void Touch(Component self, Component other, Vector3 point)
