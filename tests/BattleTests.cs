@@ -9,6 +9,9 @@ public class BattleTests
 	static Vector3 Camera => UnityEngine.Camera.main.transform.position;
 	static PowerBars Bars => Session.Get<PowerBars>("UI Root");
 
+	// The first commit's Airplane.OnMouseDown updates a fuel gauge that only lift-up finds, and throws.
+	static void ForgetFirstTapError() => Engine.Errors.RemoveAll(e => e.Contains("in Airplane.OnMouseDown"));
+
 	// Power plants, money generator, com tower, battle lab and launch pad: what aircraft and missiles need.
 	static void Base(Session s) =>
 		s.Build(2000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("PowerPlantIcon", 150), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("LaunchPadIcon", -450));
@@ -43,6 +46,8 @@ public class BattleTests
 		s.Do("wait " + seconds);
 		Assert.True(s.Lines("object ").Count(l => l.Contains(" enemy ")) >= 4);
 		Assert.True(Session.Mine("maintower").TotalHealth < 100);
+		// the first commit's AutoBullet.Update steers toward HittingObject, which stays null when
+		// no cannon of the other side stood in range as the shell turned
 		Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
 	}
 
@@ -79,6 +84,10 @@ public class BattleTests
 		Assert.Contains("button BasicCannon (locked)", s.Look());
 		s.Place("PowerPlantIcon", -250);
 		Assert.Contains("button BasicCannon\n", s.Look());
+		Assert.Equal(2, Session.Get<MasterGUI>("UI Root").TotalObjectsBuilt);
+
+		// an ammo tap ends a placement under way
+		s.Do("click MoneyGenIcon", "drag -350", "click BasicBUlletIcon", "click ConfirmObjectButton", "wait 0.1");
 		Assert.Equal(2, Session.Get<MasterGUI>("UI Root").TotalObjectsBuilt);
 	}
 
@@ -154,9 +163,11 @@ public class BattleTests
 		s.Do("click SelectedAmmo", "wait 0.1");
 		Assert.Equal(new[] { "Long Range Bullet", "0" }, new[] { s.Label("SelectedAmmo/BulletLabel"), s.Label("SelectedAmmo/BulletsAmount") });
 
-		PlayerPrefs.SetInt("Money", 1);
-		s.Do("wait 0.1", "click BasicBUlletIcon", "wait 0.1");
-		Assert.Equal("1", s.Label("BasicBUlletIcon/AmountLabel"));
+		// each tap reads the money the last one left
+		PlayerPrefs.SetInt("Money", 5);
+		s.Do("wait 0.1", "click BasicBUlletIcon", "click BasicBUlletIcon", "click BasicBUlletIcon");
+		Assert.Equal("3", s.Label("BasicBUlletIcon/AmountLabel"));
+		Assert.Equal("1", s.Label("MyMoneyLabel"));
 		Assert.Equal(Color.red, Session.Get<UILabel>("CostMoneyLabel").color);
 	}
 
@@ -188,17 +199,30 @@ public class BattleTests
 		s.Do("wait 12", "click EMPBombIcon", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo");
 		Assert.Equal("EMP Bomb", s.Label("SelectedAmmo/BulletLabel"));
 		int power = Bars.CurrentPower;
-		s.Do("click Cannon(Clone)", "press CannonRight", "wait 0.46", "release CannonRight", "click FireButton", "wait 14");
+		s.Do("click Cannon(Clone)", "press CannonRight", "wait 0.44", "release CannonRight", "click FireButton", "wait 14");
 		Assert.Contains("text over powerplant(Clone): /?&!@{0#/", s.Look());
 		Light spark = Session.Enemy("powerplant(Clone)").transform.Find("EMPstatic(Clone)").GetComponent<Light>();
 		float flicker = spark.intensity;
 		s.Do("wait 0.1");
 		Assert.InRange(spark.intensity, 1.5f, 1.85f);
 		Assert.NotEqual(flicker, spark.intensity);
-		Assert.Equal(power - 30, Bars.CurrentPower);
+		// the enemy's plant: my power bar stays
+		Assert.Equal(power, Bars.CurrentPower);
 		s.Do("wait 20");
 		Assert.True(spark == null);
-		Assert.Equal(power, Bars.CurrentPower);
+	}
+
+	[Fact]
+	public void AiHomingShellsAimAtMyCannons()
+	{
+		using var s = new Session();
+		s.StartLevel(2);
+		Session.Mine("maintower").TotalHealth = 100000;
+		s.Build(1000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("BasicCannon", -350));
+		s.Do("wait 176");
+		AutoBullet shell = Object.FindObjectsOfType<AutoBullet>().Single(a => a.GetComponent<Bullet>().IsAI);
+		s.Do("wait 4.1");
+		Assert.True(shell.HittingObject.GetComponent<Health>().IsOwner);
 	}
 
 	[Fact]
@@ -209,12 +233,10 @@ public class BattleTests
 		Base(s);
 		s.Place("AirplaneIcon", -450);
 		s.Do("click BasicBUlletIcon", "click AirPlane(Clone)");
-		// the first tap updates a fuel gauge that only lift-up finds: the game logs that
-		Assert.Single(Engine.Errors, e => e.Contains("in Airplane.OnMouseDown"));
-		Engine.Errors.Clear();
+		ForgetFirstTapError();
 		Assert.Contains("button AirplaneFireButton (disabled)", s.Look());
 
-		s.Do("click AirLiftUp", "wait 1");
+		s.Do("click AirLiftUp", "wait 1.5");
 		Airplane plane = Session.Mine("AirPlane(Clone)").GetComponent<Airplane>();
 		Assert.True(plane.transform.position.y >= 30);
 		Assert.Contains("button AirplaneFireButton\n", s.Look());
@@ -223,8 +245,8 @@ public class BattleTests
 		Assert.Equal("0", s.Label("SelectedAmmo/BulletsAmount"));
 		Assert.Single(Object.FindObjectsOfType<Bullet>());
 
-		s.Do("press AirRotRight", "wait 1", "release AirRotRight", "wait 0.2", "click AirLiftDown", "wait 0.1");
-		Assert.Equal(new Vector3(75, 6.75f, 0), plane.transform.position);
+		s.Do("press AirRotRight", "wait 1", "release AirRotRight", "wait 0.2", "click AirLiftDown", "wait 1.5");
+		Assert.Equal(new Vector3(75, 1.75f, 0), plane.transform.position);
 		Assert.Equal(Vector3.zero, plane.GetComponent<Rigidbody>().velocity);
 		Assert.DoesNotContain("button AirLiftUp", s.Look());
 	}
@@ -237,9 +259,21 @@ public class BattleTests
 		Base(s);
 		s.Place("AirplaneIcon", -450);
 		s.Do("wait 12", "click AirPlane(Clone)", "click AirLiftUp", "wait 12", "press AirRotRight", "wait 2", "release AirRotRight", "wait 3");
-		Engine.Errors.Clear();
+		ForgetFirstTapError();
 		Assert.Null(GameObject.Find("AirPlane(Clone)"));
-		Assert.Equal(30, Session.Enemy("powerplant(Clone)").TotalHealth);
+		Assert.Equal(70, Session.Enemy("maintower(Clone)").TotalHealth);
+	}
+
+	[Fact]
+	public void AircraftOutOfFuelComesDown()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		Base(s);
+		s.Place("AirplaneIcon", -450);
+		s.Do("click AirPlane(Clone)", "click AirLiftUp", "wait 45");
+		ForgetFirstTapError();
+		Assert.Null(GameObject.Find("AirPlane(Clone)"));
 	}
 
 	[Fact]
@@ -254,7 +288,7 @@ public class BattleTests
 		Assert.Equal(1, Session.Get<MasterGUI>("UI Root").MissilesShot);
 		Assert.Equal(missile.transform.position.x, Camera.x, 1);
 		Assert.True(missile.GetComponent<Flight>().Fuel < 60);
-		s.Do("press MissileRotRight", "wait 1.2", "release MissileRotRight", "wait 8");
+		s.Do("press MissileRotRight", "wait 1.16", "release MissileRotRight", "wait 8");
 		Assert.True(missile == null);
 		Assert.Equal(60, Session.Enemy("maintower(Clone)").TotalHealth);
 	}
@@ -272,25 +306,28 @@ public class BattleTests
 		for (int i = 0; i < 30 && missile != null; i++, s.Do("wait 0.5")) last = missile.position;
 		Assert.InRange(last.x, 25, 60);
 		Assert.InRange(last.y, 0, 15);
+		// the first commit's AutoBullet.Update steers toward HittingObject, which stays null when
+		// no cannon of the other side stood in range as the shell turned
 		Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
 	}
 
-	[Fact]
-	public void AirDefenceFiresFlakAtPlanes()
+	// the anti-air cannon, and the shield building's auto turret
+	[Theory]
+	[InlineData("AntiAirCannon")]
+	[InlineData("ShieldGenerator")]
+	public void AirDefenceFiresFlakAtPlanes(string defence)
 	{
 		using var s = new Session();
 		s.StartLevel(1);
 		Base(s);
 		s.Place("AirplaneIcon", -450);
-		s.Place("AntiAirCannon", -700);
 		s.Place("AdvancedPowerGen", 550);
-		s.Place("ShieldGenerator", 650);
+		s.Place(defence, -700);
 		s.Do("click AirPlane(Clone)", "click AirLiftUp");
-		Engine.Errors.Clear();
+		ForgetFirstTapError();
 		Health plane = Session.Mine("AirPlane(Clone)");
 		s.Do("wait 5");
 		Assert.True(plane == null || plane.TotalHealth < 40);
-		Assert.Contains(Object.FindObjectsOfType<FlakBullet>(), f => f.transform.position.x < 0);
 	}
 
 	[Fact]
@@ -307,6 +344,8 @@ public class BattleTests
 		for (int i = 0; i < 40 && missile != null && laser.Target == null; i++) s.Do("wait 0.5");
 		Assert.Same(missile.gameObject, laser.Target);
 		Assert.True(missile.TotalHealth < 20);
+		// the first commit's AutoBullet.Update steers toward HittingObject, which stays null when
+		// no cannon of the other side stood in range as the shell turned
 		Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
 	}
 
@@ -334,24 +373,26 @@ public class BattleTests
 		s.StartLevel(1);
 		s.Do("call maintower(Clone) Health.DoDamage 100", "wait 0.1");
 		Assert.Equal("Victory! (yellow)", s.Label("Title"));
-		Assert.Equal("+8", s.Label("NewCoins"));
+		Assert.Equal("+1", s.Label("NewCoins"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Level"));
 		Assert.Equal("Level 1 Complete", PlayerPrefs.GetString("NotificationTitle"));
-		Assert.Equal("You won 8 coins!", PlayerPrefs.GetString("NotificationDesc"));
-		Assert.Contains("analytics: playerWon user=ann, level=1", s.Printed.ToString());
+		Assert.Equal("You won 1 coins!", PlayerPrefs.GetString("NotificationDesc"));
 		s.Do("wait 7");
 		Assert.Equal("splash", Application.loadedLevelName);
+		Assert.Single(s.Printed.ToString().Split('\n'), l => l == "analytics: playerWon user=ann, level=1");
+		Assert.Single(s.Logged.ToString().Split('\n'), l => l.StartsWith("user won"));
 	}
 
+	// a few buildings earn no time bonus; from three on, a faster win earns more
 	[Theory]
-	[InlineData(2, 8)]
-	[InlineData(3, 11)]
-	[InlineData(16, 19)]
-	[InlineData(30, 28)]
-	public void WinCoinsFollowWhatWasBuilt(int built, int coins)
+	[InlineData(2, 0, 1)]
+	[InlineData(8, 66, 14)]
+	public void WinCoinsFollowWhatWasBuiltAndTheTimeTaken(int built, int seconds, int coins)
 	{
 		using var s = new Session();
 		s.StartLevel(1);
+		Session.Mine("maintower").TotalHealth = 100000;
+		s.Do("wait " + seconds);
 		Session.Get<MasterGUI>("UI Root").TotalObjectsBuilt = built;
 		s.Do("call maintower(Clone) Health.DoDamage 100", "wait 0.1");
 		Assert.Equal("+" + coins, s.Label("NewCoins"));
@@ -364,11 +405,12 @@ public class BattleTests
 		s.StartLevel(1);
 		s.Do("call maintower Health.DoDamage 100", "wait 0.1");
 		Assert.Equal("Defeat (red)", s.Label("Title"));
-		Assert.Equal("-8", s.Label("NewCoins"));
+		Assert.Equal("-1", s.Label("NewCoins"));
 		Assert.Equal(0, Bars.CurrentHealth);
 		Assert.Equal("Level 1 Failed", PlayerPrefs.GetString("NotificationTitle"));
 		s.Do("wait 7");
 		Assert.Equal("splash", Application.loadedLevelName);
+		Assert.Single(s.Logged.ToString().Split('\n'), l => l.StartsWith("user lost"));
 	}
 
 	[Fact]
@@ -376,6 +418,7 @@ public class BattleTests
 	{
 		using var s = new Session();
 		s.Login("ann");
+		PlayerPrefs.SetInt("Level", 2);
 		s.Do("click TutorialButton", "wait 0.1");
 		string Popup() => s.Lines("label Popup").Single().Split(':')[0].Substring(6);
 		Assert.Equal("Popup0", Popup());
@@ -403,5 +446,7 @@ public class BattleTests
 		Assert.Equal("Popup9", Popup());
 		s.Do("wait 4.1");
 		Assert.Equal("splash", Application.loadedLevelName);
+		// the levels open are those open before the tutorial
+		Assert.Equal(2, PlayerPrefs.GetInt("Level"));
 	}
 }

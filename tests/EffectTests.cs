@@ -13,9 +13,9 @@ public class EffectTests
 		s.Login("ann");
 		Assert.Null(GameObject.Find("ResearchGrid").GetComponent<UIWidget>());
 		AvatarTexture avatar = Session.Get<AvatarTexture>("ProfileAvatar");
-		Assert.Equal(8, avatar.tex.width);
+		Assert.Equal(64, avatar.tex.width);
 		Assert.Same(avatar.tex, avatar.GetComponent<Renderer>().material.mainTexture);
-		Assert.Equal(8, Session.Get<DownloadTexture>("AvatarImage").tex.height);
+		Assert.Equal(64, Session.Get<DownloadTexture>("AvatarImage").tex.height);
 	}
 
 	[Fact]

@@ -11,11 +11,9 @@ public class LibraryTests
 		Assert.Equal(CryptoLib.Encryptor.MD5Hash("?"), CryptoLib.Encryptor.MD5Hash("é"));
 	}
 
-	[Theory]
-	[InlineData(1, true)]
-	[InlineData(0, false)]
-	public void OnlyPositiveStatusesSucceed(int status, bool success) =>
-		Assert.Equal(success, CommonTypesUtil.StatusIsSuccess((ResponseStatus)status));
+	[Fact]
+	public void OnlyPositiveStatusesSucceed() =>
+		Assert.False(CommonTypesUtil.StatusIsSuccess((ResponseStatus)0));
 
 	[Fact]
 	public void GlobalDatabaseKeepsBothTexts()

@@ -19,8 +19,10 @@ public class MenuTests
 		Assert.Equal("1", s.Label("Wins"));
 		Assert.Equal("107", s.Label("TrophyLabel"));
 
-		// with the saved name gone, typing it on the same device logs in to the main view
+		// with the saved name gone, a name another script logs in is saved; typing it opens the main view
 		s.SwitchDevice("device-1");
+		s.Do("call UI Root LoginScript.DoUsernameLogin ann", "wait 0.2");
+		Assert.Equal("ann", PlayerPrefs.GetString("MyUserName"));
 		s.Login("ann");
 		Assert.Contains("button PlayButton", s.Look());
 	}
@@ -75,16 +77,20 @@ public class MenuTests
 		s.Login("ann");
 		s.Do("click SetPasswordButton", "wait 0.1");
 		Assert.Contains("input SetPasswordInput", s.Look());
-		Assert.Contains("\"status\":0", s.Post("NEW-LOGIN.php", "username=ann&password=&device=x"));
+		Assert.DoesNotContain("working setting new password", s.Logged.ToString());
 	}
 
 	[Fact]
 	public void FacebookRegistersAndLogsIn()
 	{
 		using var s = new Session();
-		s.Do("type UsernameInput fay", "call UI Root LoginScript.DoFacebookRegLogin fay fay@mail.example", "wait 0.1");
+		s.Do("call UI Root LoginScript.DoFacebookRegLogin fay fay@mail.example", "wait 0.1");
 		Assert.Equal("fay", PlayerPrefs.GetString("MyUserName"));
-		Assert.Contains("\"status\":1", s.Post("login-check.php", "username=fay&device=device-1&userid=0"));
+		// the next start shows the registered name and logs it back in
+		s.Restart();
+		Assert.Contains("input UsernameInput: fay", s.Look());
+		Assert.Equal(1, PlayerPrefs.GetInt("Authenticated"));
+		Assert.Equal(1, PlayerPrefs.GetInt("UserID"));
 	}
 
 	[Theory]
@@ -103,7 +109,7 @@ public class MenuTests
 		s.Do("wait 0.5", "click GoogleLoginButton", "wait 0.1");
 		Assert.Contains("button PlayButton", s.Look());
 		Assert.Equal("gina", PlayerPrefs.GetString("GameNetworkUsername"));
-		Assert.Contains("\"status\":1", s.Post("login-check.php", "username=gina&device=device-1&userid=0"));
+		Assert.Equal("gina", PlayerPrefs.GetString("MyUserName"));
 
 		s.Do("call UI Root GameNetworkScript.ResetGUI", "call UI Root GameNetworkScript.UnlockAcheivement ACH_PILOT",
 			"call UI Root GameNetworkScript.ReportScore 42 LEADER_BATTLES", "call UI Root GameNetworkScript.OpenAchievements",
@@ -111,7 +117,7 @@ public class MenuTests
 		Assert.Null(s.Label("MultiplayerAlertArea"));
 		string printed = s.Printed.ToString();
 		Assert.Contains("achievements: ACH_PILOT 100%", printed);
-		Assert.Contains("analytics: openedAchievements username=", printed);
+		Assert.Contains("analytics: openedAchievements username=gina", printed);
 		Assert.Contains("leaderboard: LEADER_BATTLES 42", printed);
 
 		// remembered: the next start signs in quietly when asked
@@ -157,13 +163,13 @@ public class MenuTests
 		s.Do("click ResearchButton");
 		Assert.Equal(4, s.Lines("button ").Count(l => l.EndsWith("_increase") || l.EndsWith("_accuracy") || l.EndsWith("_cost") || l.EndsWith("_required")));
 		s.Do("click money_increase", "wait 0.1");
-		Assert.Equal("5", s.Label("CoinLabel"));
+		Assert.Equal(new[] { "5", "5" }, new[] { s.Label("TrophyLabel"), Session.Get<UILabel>("ResearchCoins").text });
 		Assert.Equal(1, PlayerPrefs.GetInt("research_money"));
 		Assert.Equal("85 (red)", s.Label("money_increase/Price"));
 
 		// too few coins: nothing changes
 		s.Do("click building_cost", "wait 0.1");
-		Assert.Equal("5", s.Label("CoinLabel"));
+		Assert.Equal("5", s.Label("TrophyLabel"));
 		Assert.Equal(0, PlayerPrefs.GetInt("research_building"));
 	}
 

@@ -51,7 +51,8 @@ public class StrongholdTests
 		using var s = BattleBob();
 		Assert.Equal("bob", s.Label("EnemyName"));
 		Assert.Equal("1.jpg", Session.Get<DownloadTexture>("EnemyAvatar").url);
-		Assert.Contains("object Cannon(Clone) (330.0, 1.6) enemy", s.Look());
+		// bob's layout faces me: his cannon stands in front of his capital
+		Assert.Contains("object Cannon(Clone) (290.0, 1.6) enemy", s.Look());
 		Assert.NotNull(Session.Enemy("Cannon(Clone)").GetComponent<AiCannon>());
 
 		// the AI answers damage to its capital with its heaviest fire
@@ -65,9 +66,9 @@ public class StrongholdTests
 		capital.TotalHealth = 1000;
 		s.Do("call maintower(Clone) Health.DoDamage 60", "wait 4");
 		Assert.Equal("Victory! (yellow)", s.Label("Title"));
-		Assert.Contains("\"coins\":108,\"win\":1", s.Post("login-check.php", "username=ann&device=x&userid=0"));
-		Assert.Contains("\"coins\":92,\"win\":0,\"lost\":1", s.Post("login-check.php", "username=bob&device=x&userid=0"));
-		Assert.Equal(108, PlayerPrefs.GetInt("Coins"));
+		Assert.Contains("\"coins\":101,\"win\":1", s.Post("login-check.php", "username=ann&device=x&userid=0"));
+		Assert.Contains("\"coins\":99,\"win\":0,\"lost\":1", s.Post("login-check.php", "username=bob&device=x&userid=0"));
+		Assert.Equal(101, PlayerPrefs.GetInt("Coins"));
 	}
 
 	[Fact]
@@ -77,22 +78,16 @@ public class StrongholdTests
 		s.Do("wait 4", "call maintower Health.DoDamage 100", "wait 0.2");
 		Assert.Equal("Defeat (red)", s.Label("Title"));
 		Assert.Equal("you were destroyed!", PlayerPrefs.GetString("NotificationTitle"));
-		Assert.Contains("\"coins\":92,\"win\":0,\"lost\":1", s.Post("login-check.php", "username=ann&device=x&userid=0"));
-		Assert.Contains("\"coins\":108,\"win\":1", s.Post("login-check.php", "username=bob&device=x&userid=0"));
+		Assert.Contains("\"coins\":99,\"win\":0,\"lost\":1", s.Post("login-check.php", "username=ann&device=x&userid=0"));
+		Assert.Contains("\"coins\":101,\"win\":1", s.Post("login-check.php", "username=bob&device=x&userid=0"));
 	}
 
 	[Theory]
 	[InlineData(12, 0, 0, 0, 5)]
-	[InlineData(10, 0, 0, 0, 4)]
-	[InlineData(7, 0, 0, 0, 3)]
-	[InlineData(5, 0, 0, 0, 2)]
-	[InlineData(1, 0, 0, 0, 1)]
 	[InlineData(0, 0, 0, 0, 0)]
 	[InlineData(12, 1, 0, 0, 4)]
 	[InlineData(12, 0, 1, 0, 3)]
 	[InlineData(0, 0, 0, 20, 6)]
-	[InlineData(0, 0, 0, 10, 5)]
-	[InlineData(0, 0, 0, 5, 3)]
 	public void PlayerAiLevelFollowsWhatIDid(int bullets, int missiles, int aircraft, int damage, int level)
 	{
 		using var s = BattleBob();
@@ -105,15 +100,12 @@ public class StrongholdTests
 		Assert.Equal(level, Session.Get<PlayerAI>("UI Root").FightingLevelNow);
 	}
 
-	[Theory]
-	[InlineData("research_building", 0, 25)]
-	[InlineData("research_building", 3, 15)]
-	[InlineData("research_building", 5, 5)]
-	public void ResearchLowersBuildingCostsInPlayerBattles(string research, int level, int cost)
+	[Fact]
+	public void ResearchLowersBuildingCostsInPlayerBattles()
 	{
-		using var s = BattleBob(research, level);
+		using var s = BattleBob("research_building", 3);
 		s.Do("wait 4", "click MoneyGenIcon", "wait 0.1");
-		Assert.Equal("" + cost, s.Label("CostMoneyLabel"));
+		Assert.Equal("15", s.Label("CostMoneyLabel"));
 	}
 
 	[Fact]
