@@ -272,7 +272,7 @@ public class AI1 : MonoBehaviour {
 
 			//if the enemy main tower is destroyed, show win screen
 			if(MainTowerHealth <= 0){
-				// Win is called on every frame while the health is at or below 0, not only once.
+				// Win is called on every frame while the health is at or below 0; it acts only the first time.
 				GameObject.Find("UI Root").GetComponent<PowerBars>().Win();
 			}
 		}
