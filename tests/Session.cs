@@ -107,7 +107,8 @@ sealed class Session : IDisposable
 		Console.SetError(log);
 		server.Stop();
 		File.Delete(prefs);
-		// The placement preview keeps the building's scripts, which fail without the parts it loses.
+		// The first commit's ObjectPurchases.ChooseObjects strips the preview of parts that the
+		// building's scripts, which it keeps, then fail without.
 		Assert.DoesNotContain(Engine.Errors, e => !e.Split('\n')[0].Contains(" on ghost-"));
 	}
 }
