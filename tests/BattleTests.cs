@@ -12,9 +12,23 @@ public class BattleTests
 	// The first commit's Airplane.OnMouseDown updates a fuel gauge that only lift-up finds, and throws.
 	static void ForgetFirstTapError() => Engine.Errors.RemoveAll(e => e.Contains("in Airplane.OnMouseDown"));
 
+	// The first commit's AutoBullet.Update steers toward HittingObject, which stays null when no
+	// cannon of the other side stood in range as the shell turned.
+	static void ForgetHomingErrors() => Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
+
 	// Power plants, money generator, com tower, battle lab and launch pad: what aircraft and missiles need.
 	static void Base(Session s) =>
 		s.Build(2000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("PowerPlantIcon", 150), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("LaunchPadIcon", -450));
+
+	// Level 1 with that base and an airplane on the launch pad.
+	static Session PlaneOnThePad()
+	{
+		var s = new Session();
+		s.StartLevel(1);
+		Base(s);
+		s.Place("AirplaneIcon", -450);
+		return s;
+	}
 
 	[Fact]
 	public void IntroTweensFromTheEnemyTowerThenGivesBackControl()
@@ -46,9 +60,7 @@ public class BattleTests
 		s.Do("wait " + seconds);
 		Assert.True(s.Lines("object ").Count(l => l.Contains(" enemy ")) >= 4);
 		Assert.True(Session.Mine("maintower").TotalHealth < 100);
-		// the first commit's AutoBullet.Update steers toward HittingObject, which stays null when
-		// no cannon of the other side stood in range as the shell turned
-		Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
+		ForgetHomingErrors();
 	}
 
 	[Fact]
@@ -228,10 +240,7 @@ public class BattleTests
 	[Fact]
 	public void AircraftLiftsFliesBombsAndLands()
 	{
-		using var s = new Session();
-		s.StartLevel(1);
-		Base(s);
-		s.Place("AirplaneIcon", -450);
+		using var s = PlaneOnThePad();
 		s.Do("click BasicBUlletIcon", "click AirPlane(Clone)");
 		ForgetFirstTapError();
 		Assert.Contains("button AirplaneFireButton (disabled)", s.Look());
@@ -254,10 +263,7 @@ public class BattleTests
 	[Fact]
 	public void AircraftCrashDamages()
 	{
-		using var s = new Session();
-		s.StartLevel(1);
-		Base(s);
-		s.Place("AirplaneIcon", -450);
+		using var s = PlaneOnThePad();
 		s.Do("wait 12", "click AirPlane(Clone)", "click AirLiftUp", "wait 12", "press AirRotRight", "wait 2", "release AirRotRight", "wait 3");
 		ForgetFirstTapError();
 		Assert.Null(GameObject.Find("AirPlane(Clone)"));
@@ -267,10 +273,7 @@ public class BattleTests
 	[Fact]
 	public void AircraftOutOfFuelComesDown()
 	{
-		using var s = new Session();
-		s.StartLevel(1);
-		Base(s);
-		s.Place("AirplaneIcon", -450);
+		using var s = PlaneOnThePad();
 		s.Do("click AirPlane(Clone)", "click AirLiftUp", "wait 45");
 		ForgetFirstTapError();
 		Assert.Null(GameObject.Find("AirPlane(Clone)"));
@@ -306,9 +309,7 @@ public class BattleTests
 		for (int i = 0; i < 30 && missile != null; i++, s.Do("wait 0.5")) last = missile.position;
 		Assert.InRange(last.x, 25, 60);
 		Assert.InRange(last.y, 0, 15);
-		// the first commit's AutoBullet.Update steers toward HittingObject, which stays null when
-		// no cannon of the other side stood in range as the shell turned
-		Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
+		ForgetHomingErrors();
 	}
 
 	// the anti-air cannon, and the shield building's auto turret
@@ -317,10 +318,7 @@ public class BattleTests
 	[InlineData("ShieldGenerator")]
 	public void AirDefenceFiresFlakAtPlanes(string defence)
 	{
-		using var s = new Session();
-		s.StartLevel(1);
-		Base(s);
-		s.Place("AirplaneIcon", -450);
+		using var s = PlaneOnThePad();
 		s.Place("AdvancedPowerGen", 550);
 		s.Place(defence, -700);
 		s.Do("click AirPlane(Clone)", "click AirLiftUp");
@@ -344,9 +342,7 @@ public class BattleTests
 		for (int i = 0; i < 40 && missile != null && laser.Target == null; i++) s.Do("wait 0.5");
 		Assert.Same(missile.gameObject, laser.Target);
 		Assert.True(missile.TotalHealth < 20);
-		// the first commit's AutoBullet.Update steers toward HittingObject, which stays null when
-		// no cannon of the other side stood in range as the shell turned
-		Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
+		ForgetHomingErrors();
 	}
 
 	[Fact]
