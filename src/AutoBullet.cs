@@ -37,7 +37,8 @@ public class AutoBullet : MonoBehaviour {
 	}
 	
 	public void FindEnemy() { 
-		// Aims at the side that did not fire it. When several enemy cannons are inside the 300 unit radius, the last one found wins; none
+		// Aims at the side that did not fire it.
+		// When several enemy cannons are inside the 300 unit radius, the last one found wins; none
 		// found leaves HittingObject null.
 		Collider2D[] Hits = Physics2D.OverlapCircleAll(transform.position, 300f);
 		foreach(Collider2D hit in Hits) {
