@@ -131,7 +131,7 @@ public class LoginScript : MonoBehaviour
         LogUsername.text = username;
 
         Debug.Log("working register or login - just username");
-        string url = "http://www.game.example/login-check.php";
+        string url = "https://www.game.example/login-check.php";
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("username", username);
         wwwform.AddField("device", simid);
@@ -301,7 +301,7 @@ public class LoginScript : MonoBehaviour
         string simid = SystemInfo.deviceUniqueIdentifier;
 
         Debug.Log("NEW-LOGIN working register or login " + username);
-        string url = "http://www.game.example/NEW-LOGIN.php";
+        string url = "https://www.game.example/NEW-LOGIN.php";
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("username", username);
         wwwform.AddField("password", password);
@@ -413,7 +413,7 @@ public class LoginScript : MonoBehaviour
         string simid = SystemInfo.deviceUniqueIdentifier;
 
         Debug.Log("working setting new password");
-        string url = "http://www.game.example/NEW-SET-PASSWORD.php";
+        string url = "https://www.game.example/NEW-SET-PASSWORD.php";
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("username", username);
         wwwform.AddField("password", password);
@@ -463,7 +463,7 @@ public class LoginScript : MonoBehaviour
         string simid = SystemInfo.deviceUniqueIdentifier;
 
         Debug.Log("working FACEBOOK register or login");
-        string url = "http://www.game.example/FACEBOOK-LOG-REG.php";
+        string url = "https://www.game.example/FACEBOOK-LOG-REG.php";
         WWWForm wwwform = new WWWForm();
         wwwform.AddField("username", username);
         wwwform.AddField("password", "facebook");

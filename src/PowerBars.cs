@@ -100,7 +100,7 @@ public class PowerBars : MonoBehaviour
     public void PointsRequest(int userid, int amount, bool setpref = false)
 	{
 		string iDeviceUniqueIdentifier = SystemInfo.deviceUniqueIdentifier;
-		string URL = "http://www.game-server.example/points.php";
+		string URL = "https://www.game-server.example/points.php";
 		
 		WWWForm form = new WWWForm();
 		form.AddField("userid", userid);

@@ -100,7 +100,7 @@ public class Researcher : MonoBehaviour {
 		
 		string deviceId = SystemInfo.deviceUniqueIdentifier;
 		
-		string url = "http://game-server.example/research.php";
+		string url = "https://game-server.example/research.php";
 
 		// create form
 		WWWForm form = new WWWForm();

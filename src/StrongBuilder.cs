@@ -224,7 +224,7 @@ public class StrongBuilder : MonoBehaviour {
 	void SendNewLayout(){
 		
 		string deviceId = SystemInfo.deviceUniqueIdentifier;
-		string url = "http://game-server.example/update-layout.php";
+		string url = "https://game-server.example/update-layout.php";
 			
 		// create form
 		WWWForm form = new WWWForm();

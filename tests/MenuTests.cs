@@ -58,10 +58,15 @@ public class MenuTests
 	{
 		using var s = new Session();
 		s.Login("ann");
-		s.Do("type SetPasswordInput secret", "type SetEmailInput ann@mail.example", "click SetPasswordButton", "wait 0.1");
+		// the password and e-mail go only to a server whose certificate this device trusts
+		s.DoUntrusted("type SetPasswordInput secret", "type SetEmailInput ann@mail.example", "click SetPasswordButton", "wait 0.1");
+		Assert.Contains("input SetPasswordInput", s.Look());
+		s.Do("click SetPasswordButton", "wait 0.1");
 		Assert.DoesNotContain("input SetPasswordInput", s.Look());
 		s.SwitchDevice("device-2");
 		s.Login("ann");
+		s.DoUntrusted("type PasswordInput secret", "click LoginWithPassButton", "wait 0.1");
+		Assert.DoesNotContain("button PlayButton", s.Look());
 		s.Do("type PasswordInput wrong", "click LoginWithPassButton", "wait 0.1");
 		Assert.NotNull(s.Label("LogErrorMess"));
 		s.Do("type PasswordInput secret", "click LoginWithPassButton", "wait 0.1");

@@ -12,7 +12,7 @@ sealed class Session : IDisposable
 {
 	readonly GameServer.Server server;
 	readonly int port;
-	readonly string prefs = Path.GetTempFileName();
+	readonly string prefs = Path.GetTempFileName(), authority = Path.GetTempFileName();
 	readonly TextWriter console = Console.Out, log = Console.Error;
 	/// <summary>What the game printed: analytics events and what the Google Play UI would show.</summary>
 	public readonly StringWriter Printed = new StringWriter();
@@ -25,6 +25,8 @@ sealed class Session : IDisposable
 		port = server.Start(0);
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
 		Environment.SetEnvironmentVariable("GAME_PREFS", prefs);
+		File.WriteAllText(authority, server.AuthorityPem);
+		Environment.SetEnvironmentVariable("GAME_CA", authority);
 		Environment.SetEnvironmentVariable("GAME_DEVICE", device);
 		Environment.SetEnvironmentVariable("GAME_PLAYER", player);
 		File.Delete(prefs);
@@ -40,6 +42,14 @@ sealed class Session : IDisposable
 		string output = "";
 		foreach (string c in commands) output = Game.Run(c);
 		return output;
+	}
+
+	/// <summary>Runs the commands on a device that does not trust the server's certificate.</summary>
+	public void DoUntrusted(params string[] commands)
+	{
+		Environment.SetEnvironmentVariable("GAME_CA", null);
+		try { Do(commands); }
+		finally { Environment.SetEnvironmentVariable("GAME_CA", authority); }
 	}
 
 	public string Look() => Game.Look();
@@ -107,6 +117,7 @@ sealed class Session : IDisposable
 		Console.SetError(log);
 		server.Stop();
 		File.Delete(prefs);
+		File.Delete(authority);
 		// The first commit's ObjectPurchases.ChooseObjects strips the preview of parts that the
 		// building's scripts, which it keeps, then fail without.
 		Assert.DoesNotContain(Engine.Errors, e => !e.Split('\n')[0].Contains(" on ghost-"));

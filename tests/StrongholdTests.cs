@@ -80,6 +80,9 @@ public class StrongholdTests
 		Assert.Equal("you were destroyed!", PlayerPrefs.GetString("NotificationTitle"));
 		Assert.Contains("\"coins\":99,\"win\":0,\"lost\":1", s.Post("login-check.php", "username=ann&device=x&userid=0"));
 		Assert.Contains("\"coins\":101,\"win\":1", s.Post("login-check.php", "username=bob&device=x&userid=0"));
+		// coins and this device's id go only to a server whose certificate this device trusts
+		s.DoUntrusted("call UI Root PowerBars.PointsRequest 1 5", "wait 0.1");
+		Assert.Contains("\"coins\":101,\"win\":1", s.Post("login-check.php", "username=bob&device=x&userid=0"));
 	}
 
 	[Theory]

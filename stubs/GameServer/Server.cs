@@ -3,7 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -35,8 +38,13 @@ namespace GameServer
 		readonly int startCoins;
 		readonly object gate = new object();
 		readonly List<Player> players = new List<Player>();
+		readonly X509Certificate2 authority = Authority();
+		readonly Dictionary<string, X509Certificate2> certificates = new Dictionary<string, X509Certificate2>();
 		TcpListener listener;
 		byte[] blankJpeg;
+
+		/// <summary>The certificate that signs the server's own, in PEM: what a device that trusts this server holds.</summary>
+		public string AuthorityPem => authority.ExportCertificatePem();
 
 		public Server(string version, int startCoins)
 		{
@@ -73,51 +81,90 @@ namespace GameServer
 			using (client)
 			using (CancellationTokenSource cts = new CancellationTokenSource(TimeSpan.FromSeconds(30))) {
 				try {
-					NetworkStream stream = client.GetStream();
-					byte[] buf = new byte[8192];
-					int len = 0, headerEnd;
-					while ((headerEnd = BlankLine(buf, len)) < 0) {
-						if (len == buf.Length) {
-							if (len >= 65536) return;
-							Array.Resize(ref buf, len * 2);
-						}
-						int n = await stream.ReadAsync(buf, len, buf.Length - len, cts.Token);
-						if (n == 0) return;
-						len += n;
-					}
-					string[] lines = Encoding.Latin1.GetString(buf, 0, headerEnd).Split("\r\n");
-					string[] request = lines[0].Split(' ');
-					int contentLength = 0;
-					bool expectContinue = false;
-					for (int i = 1; i < lines.Length; i++) {
-						int colon = lines[i].IndexOf(':');
-						if (colon <= 0) continue;
-						string name = lines[i].Substring(0, colon).Trim().ToLowerInvariant();
-						string value = lines[i].Substring(colon + 1).Trim();
-						if (name == "content-length") int.TryParse(value, out contentLength);
-						if (name == "expect" && value.ToLowerInvariant() == "100-continue") expectContinue = true;
-					}
-					if (request.Length < 3 || contentLength < 0 || contentLength > 1 << 20) {
-						await Send(stream, 400, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes("bad request"), cts.Token);
-						return;
-					}
-					byte[] body = new byte[contentLength];
-					int have = Math.Min(len - (headerEnd + 4), contentLength);
-					Array.Copy(buf, headerEnd + 4, body, 0, have);
-					if (have < contentLength && expectContinue) {
-						byte[] cont = Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n");
-						await stream.WriteAsync(cont, 0, cont.Length, cts.Token);
-					}
-					while (have < contentLength) {
-						int n = await stream.ReadAsync(body, have, contentLength - have, cts.Token);
-						if (n == 0) return;
-						have += n;
-					}
-					(int status, string type, byte[] data) = Answer(request[1], Encoding.UTF8.GetString(body));
-					await Send(stream, status, type, data, cts.Token);
+					await Serve(client.GetStream(), cts.Token);
 				}
 				catch (Exception) {
 				}
+			}
+		}
+
+		async Task Serve(Stream stream, CancellationToken token)
+		{
+			byte[] buf = new byte[8192];
+			int len = 0, headerEnd;
+			while ((headerEnd = BlankLine(buf, len)) < 0) {
+				if (len == buf.Length) {
+					if (len >= 65536) return;
+					Array.Resize(ref buf, len * 2);
+				}
+				int n = await stream.ReadAsync(buf, len, buf.Length - len, token);
+				if (n == 0) return;
+				len += n;
+			}
+			string[] lines = Encoding.Latin1.GetString(buf, 0, headerEnd).Split("\r\n");
+			string[] request = lines[0].Split(' ');
+			if (request[0] == "CONNECT" && request.Length == 3) {
+				// HTTPS through the proxy: the tunnel ends here, in TLS, with a certificate for the host it names.
+				byte[] established = Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n");
+				await stream.WriteAsync(established, 0, established.Length, token);
+				using (SslStream tls = new SslStream(stream)) {
+					await tls.AuthenticateAsServerAsync(CertificateFor(request[1].Split(':')[0]));
+					await Serve(tls, token);
+				}
+				return;
+			}
+			int contentLength = 0;
+			bool expectContinue = false;
+			for (int i = 1; i < lines.Length; i++) {
+				int colon = lines[i].IndexOf(':');
+				if (colon <= 0) continue;
+				string name = lines[i].Substring(0, colon).Trim().ToLowerInvariant();
+				string value = lines[i].Substring(colon + 1).Trim();
+				if (name == "content-length") int.TryParse(value, out contentLength);
+				if (name == "expect" && value.ToLowerInvariant() == "100-continue") expectContinue = true;
+			}
+			if (request.Length < 3 || contentLength < 0 || contentLength > 1 << 20) {
+				await Send(stream, 400, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes("bad request"), token);
+				return;
+			}
+			byte[] body = new byte[contentLength];
+			int have = Math.Min(len - (headerEnd + 4), contentLength);
+			Array.Copy(buf, headerEnd + 4, body, 0, have);
+			if (have < contentLength && expectContinue) {
+				byte[] cont = Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n");
+				await stream.WriteAsync(cont, 0, cont.Length, token);
+			}
+			while (have < contentLength) {
+				int n = await stream.ReadAsync(body, have, contentLength - have, token);
+				if (n == 0) return;
+				have += n;
+			}
+			(int status, string type, byte[] data) = Answer(request[1], Encoding.UTF8.GetString(body));
+			await Send(stream, status, type, data, token);
+		}
+
+		static X509Certificate2 Authority()
+		{
+			ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256);
+			CertificateRequest request = new CertificateRequest("CN=Game server stand-in", key, HashAlgorithmName.SHA256);
+			request.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
+			request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.KeyCertSign, true));
+			return request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
+		}
+
+		X509Certificate2 CertificateFor(string host)
+		{
+			lock (certificates) {
+				if (!certificates.TryGetValue(host, out X509Certificate2 certificate)) {
+					ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256);
+					CertificateRequest request = new CertificateRequest("CN=" + host, key, HashAlgorithmName.SHA256);
+					SubjectAlternativeNameBuilder names = new SubjectAlternativeNameBuilder();
+					names.AddDnsName(host);
+					request.CertificateExtensions.Add(names.Build());
+					using (X509Certificate2 signed = request.Create(authority, authority.NotBefore, authority.NotAfter, Guid.NewGuid().ToByteArray()))
+						certificates[host] = certificate = signed.CopyWithPrivateKey(key);
+				}
+				return certificate;
 			}
 		}
 
@@ -128,7 +175,7 @@ namespace GameServer
 			return -1;
 		}
 
-		static async Task Send(NetworkStream stream, int status, string type, byte[] data, CancellationToken token)
+		static async Task Send(Stream stream, int status, string type, byte[] data, CancellationToken token)
 		{
 			string reason = status == 200 ? "OK" : status == 404 ? "Not Found" : "Bad Request";
 			string head = "HTTP/1.1 " + status + " " + reason + "\r\nContent-Type: " + type + "\r\nContent-Length: " + data.Length + "\r\nConnection: close\r\n\r\n";

@@ -1,11 +1,15 @@
 // Stand-in for Unity's WWW and WWWForm: real HTTP GET and POST. Every request goes through the HTTP
 // proxy that the environment variable http_proxy names, read when the request is made; without it
-// the request fails at once and reaches nothing. A frame waits for the answers that are on their
+// the request fails at once and reaches nothing. HTTPS is checked as a device checks it, against the
+// system's certificate authorities and the one in the PEM file that the setting GAME_CA names (the
+// server stand-in's). A frame waits for the answers that are on their
 // way, so a coroutine that yields a WWW resumes on the next frame with the answer in.
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -52,8 +56,21 @@ namespace UnityEngine
 			lock (clients)
 			{
 				if (!clients.TryGetValue(proxy, out HttpClient c))
-					clients[proxy] = c = new HttpClient(new SocketsHttpHandler { Proxy = new WebProxy(proxy), UseProxy = true }) { Timeout = TimeSpan.FromSeconds(20) };
+					clients[proxy] = c = new HttpClient(new SocketsHttpHandler { Proxy = new WebProxy(proxy), UseProxy = true, SslOptions = { RemoteCertificateValidationCallback = Trusted } }) { Timeout = TimeSpan.FromSeconds(20) };
 				return c;
+			}
+		}
+
+		static bool Trusted(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
+		{
+			string authority = Environment.GetEnvironmentVariable("GAME_CA");
+			if (errors != SslPolicyErrors.RemoteCertificateChainErrors || string.IsNullOrEmpty(authority)) return errors == SslPolicyErrors.None;
+			using (X509Chain own = new X509Chain())
+			{
+				own.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+				own.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+				own.ChainPolicy.CustomTrustStore.ImportFromPemFile(authority);
+				return own.Build(new X509Certificate2(certificate));
 			}
 		}
 
