@@ -8,7 +8,7 @@ public class SubmitLevels : MonoBehaviour {
 	public GameObject Lock;
 	
 	void Start () {
-		this.CurrentLevel = PlayerPrefs.GetInt("Level");
+		this.CurrentLevel = System.Math.Max(PlayerPrefs.GetInt("Level"), PlayerPrefs.GetInt("MaxLevel"));
 		
 		if(ThisLevelID > CurrentLevel){
 		
@@ -20,7 +20,7 @@ public class SubmitLevels : MonoBehaviour {
 			NGUITools.SetActive(Lock, false);
 		}
 		
-		// we are only allowed 6 initial levels
+		// we are only allowed 5 initial levels (AI1 to AI5)
 		if(ThisLevelID >= 6){
 
 			IsLocked = true;		
@@ -40,6 +40,8 @@ public class SubmitLevels : MonoBehaviour {
 
 		if(!IsLocked)
 		{
+			// the battle reads "Level" as the level played, so the furthest level reached is kept apart
+			PlayerPrefs.SetInt("MaxLevel", this.CurrentLevel);
 			PlayerPrefs.SetInt("Level", this.ThisLevelID);
 			PlayerPrefs.SetInt("Multiplayer", 0);
 			PlayerPrefs.SetInt("BuildMode", 0);

@@ -208,4 +208,14 @@ public class MenuTests
 		Assert.Equal(opens ? "battle" : "levels", Application.loadedLevelName);
 		if (opens) Assert.NotNull(GameObject.Find("UI Root").GetComponent("AI" + button.Substring(5)));
 	}
+
+	[Fact]
+	public void PlayingAnEarlierLevelKeepsLaterLevelsOpen()
+	{
+		using var s = new Session();
+		s.Login("ann");
+		PlayerPrefs.SetInt("Level", 3);
+		s.Do("click PlayButton", "wait 0.1", "click Level1", "wait 0.1", "click ExitButton", "click ExitYes", "wait 0.1", "click PlayButton", "wait 0.1");
+		Assert.False(Session.Get<SubmitLevels>("Level3").IsLocked);
+	}
 }
