@@ -470,15 +470,15 @@ public class AchievementPointer : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Any successful report marks the achievement finished locally, even when process is below
-	/// 100, so later progress for that id is not sent.
+	/// A successful report marks the achievement finished locally only when process reaches 100,
+	/// so later progress for that id is still sent until then.
 	/// </summary>
 	public void TryDoStepAchievement(string aid, double process) {
 		bool alrdonealready = AlreadyCompleted(aid);
 		if(alrdonealready == false) {
 			Social.ReportProgress (aid, process, success => {
 				if(success) {
-					CheckCompleted(aid, true, 0);
+					CheckCompleted(aid, process >= 100, process);
 				}
 			});
 		}

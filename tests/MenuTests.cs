@@ -161,6 +161,16 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void StepAchievementGoesOnToTheEnd()
+	{
+		using var s = new Session(player: "step");
+		s.Do("wait 0.5", "click GoogleLoginButton", "wait 0.1",
+			"call UI Root AchievementPointer.TryDoStepAchievement ACHIEVEMENT_ID_100_ROUNDS 30",
+			"call UI Root AchievementPointer.TryDoStepAchievement ACHIEVEMENT_ID_100_ROUNDS 100");
+		Assert.Contains("achievement: ACHIEVEMENT_ID_100_ROUNDS 100%", s.Printed.ToString());
+	}
+
+	[Fact]
 	public void ResearchBuysTheNextLevel()
 	{
 		using var s = new Session(startCoins: 30);
