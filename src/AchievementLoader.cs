@@ -37,12 +37,13 @@ public class AchievementLoader : MonoBehaviour {
 	}
 
 	IEnumerator CheckWaitAchievements() {
-		// The 6 second wait outlasts the 4 second delay before sign-in in AchievementPointer, so
-		// isSocial has a chance to be set first.
+		// The 6 second wait outlasts the 4 second delay before sign-in in AchievementPointer; a
+		// slower sign-in is waited for, so the checks run once isSocial is set.
 		yield return new WaitForSeconds(6f);
-		if(Achievements.isSocial) {
-			CheckAnythingNew();
+		while(!Achievements.isSocial) {
+			yield return new WaitForSeconds(1f);
 		}
+		CheckAnythingNew();
 	}
 
 	public void CheckAnythingNew() {
