@@ -40,7 +40,7 @@ public class GameNetworkScript : MonoBehaviour {
 			bool returnBool = false;
 
 			#if UNITY_IPHONE
-			returnBool = false;
+			returnBool = true;
 			#endif
 
 			return returnBool;
