@@ -25,6 +25,7 @@ public class Researcher : MonoBehaviour {
 	
 	public void GenerateGrid () {
 		int coins = PlayerPrefs.GetInt("Coins");	
+		AmountAblePurchase = 0;
 
 		// get the levels of the research 
 		UpdateResearchPrefs();
