@@ -274,6 +274,10 @@ public class LoginScript : MonoBehaviour
             AvatarImage.GetComponent<DownloadTexture>().url = PlayerPrefs.GetInt("UserID") + ".jpg?v=" + randomRefresh;
 
         }
+        else
+        {
+            NGUITools.SetActive(LogErrorMess, true);
+        }
 
     }
 
@@ -511,7 +515,15 @@ public class LoginScript : MonoBehaviour
                 //PLAYER IS READY TO GO!
 
             }
+            else
+            {
+                NGUITools.SetActive(LogErrorMess, true);
+            }
 
+        }
+        else
+        {
+            NGUITools.SetActive(LogErrorMess, true);
         }
 
     }

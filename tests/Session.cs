@@ -73,6 +73,9 @@ sealed class Session : IDisposable
 		Game.Start();
 	}
 
+	/// <summary>From now on every request fails at once, as with no network.</summary>
+	public void NetworkDown() => Environment.SetEnvironmentVariable("http_proxy", null);
+
 	/// <summary>Ends the game and starts it again on this device.</summary>
 	public void Restart() => Game.Start();
 
