@@ -236,7 +236,7 @@ public class StrongBuilder : MonoBehaviour {
 	
 		SavedLabel.GetComponent<TweenColor>().ResetToBeginning();
 		SavedLabel.GetComponent<TweenColor>().Play();
-		NGUITools.SetActive(this.SavedLabel, true);
+		NGUITools.SetActive(this.SavedLabel, false);
 
 		StartCoroutine(DoUpdateLayout(www));
 	}
@@ -246,6 +246,7 @@ public class StrongBuilder : MonoBehaviour {
 		yield return wwwform;
 		
 		if (wwwform.error == null){
+			NGUITools.SetActive(this.SavedLabel, true);
 			this.SavedLabel.GetComponent<TweenColor>().enabled = true;	
 		}
 	}

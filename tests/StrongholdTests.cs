@@ -46,6 +46,18 @@ public class StrongholdTests
 	}
 
 	[Fact]
+	public void SaveWithoutNetworkShowsNoSaved()
+	{
+		using var s = new Session();
+		s.Login("bob");
+		s.Do("click BuildStrongholdButton", "wait 0.5");
+		s.Place("MoneyGenIcon", -150);
+		s.NetworkDown();
+		s.Do("click SaveButton", "wait 0.2");
+		Assert.Null(s.Label("SavedLabel"));
+	}
+
+	[Fact]
 	public void BattleAnotherPlayersStronghold()
 	{
 		using var s = BattleBob();
