@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class StrongBuilder : MonoBehaviour {
 	
@@ -147,12 +148,12 @@ public class StrongBuilder : MonoBehaviour {
 	public void BuildObject(string name, string x, string y, bool owner){
 	
 		float fx; 
-		if(float.TryParse(x, out fx)){
+		if(float.TryParse(x, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out fx)){
 			fx = fx;
 		}
 		
 		float fy; 
-		if(float.TryParse(y, out fy)){
+		if(float.TryParse(y, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out fy)){
 			fy = fy;
 		}
 
@@ -213,7 +214,7 @@ public class StrongBuilder : MonoBehaviour {
 				string obj = build.name.Replace("(Clone)", "");
 				float myX = GetComponent<MasterGUI>().MyCapitalTower.transform.position.x - build.transform.position.x;
 				if(obj != "maintower"){
-					jsonedLayout += ",{\"object\": \""+obj+"\", \"x\": \""+myX+"\", \"y\": \""+(build.transform.position.y+0.1f)+"\"}";
+					jsonedLayout += ",{\"object\": \""+obj+"\", \"x\": \""+myX.ToString(CultureInfo.InvariantCulture)+"\", \"y\": \""+(build.transform.position.y+0.1f).ToString(CultureInfo.InvariantCulture)+"\"}";
 				}
 			}
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -55,6 +56,23 @@ public class StrongholdTests
 		s.NetworkDown();
 		s.Do("click SaveButton", "wait 0.2");
 		Assert.Null(s.Label("SavedLabel"));
+	}
+
+	[Fact]
+	public void LayoutsReadAndWriteTheSameOnACommaLocale()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			using var s = BattleBob();
+			Assert.Equal(1.6f, Session.Enemy("Cannon(Clone)").transform.position.y);
+			s.Do("click ExitButton", "click ExitYes", "wait 0.1", "click BuildStrongholdButton", "wait 0.5");
+			s.Place("MoneyGenIcon", -150);
+			s.Do("click SaveButton", "wait 0.2");
+			Assert.Contains("\"y\":\"1.6\"", s.Post("layout.php", "userid=2"));
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
