@@ -93,6 +93,7 @@ public class StrongBuilder : MonoBehaviour {
 		}else{
 			
 			Debug.Log(wwwform.error);
+			GetComponent<MasterGUI>().GoHome();
 		}
 		
 	}
