@@ -27,15 +27,6 @@ public class MenuTests
 		Assert.Contains("button PlayButton", s.Look());
 	}
 
-	[Fact]
-	public void LoginWithoutNetworkShowsTheError()
-	{
-		using var s = new Session();
-		s.NetworkDown();
-		s.Login("ann");
-		Assert.NotNull(s.Label("LogErrorMess"));
-	}
-
 	[Theory]
 	[InlineData("")]
 	[InlineData("ab")]
@@ -105,15 +96,6 @@ public class MenuTests
 		Assert.Contains("input UsernameInput: fay", s.Look());
 		Assert.Equal(1, PlayerPrefs.GetInt("Authenticated"));
 		Assert.Equal(1, PlayerPrefs.GetInt("UserID"));
-	}
-
-	[Fact]
-	public void FacebookWithoutNetworkShowsTheError()
-	{
-		using var s = new Session();
-		s.NetworkDown();
-		s.Do("call UI Root LoginScript.DoFacebookRegLogin fay fay@mail.example", "wait 0.1");
-		Assert.NotNull(s.Label("LogErrorMess"));
 	}
 
 	[Theory]

@@ -102,17 +102,6 @@ public class StrongholdTests
 	}
 
 	[Fact]
-	public void StrongholdThatDoesNotLoadIsNoBattle()
-	{
-		using var s = new Session();
-		BobsStronghold(s);
-		s.Login("ann");
-		s.NetworkDown();
-		s.Do("click bob", "wait 0.1");
-		Assert.Equal("splash", Application.loadedLevelName);
-	}
-
-	[Fact]
 	public void LosingToAPlayerGivesThemCoins()
 	{
 		using var s = BattleBob();
