@@ -304,7 +304,7 @@ public class PowerBars : MonoBehaviour
 
     void FixedUpdate() {
     	
-        float TotalHealthWidthInPix = CurrentHealth * 0.01f * TotalPowerBarWidth - 14.0f;
+        float TotalHealthWidthInPix = CurrentHealth * 0.01f * TotalHeathWidth - 14.0f;
         MyMoney = PlayerPrefs.GetInt("Money");
         
         float CurrentPowerClamped = Mathf.Clamp(CurrentPower,0,TotalPowerBarWidth-14);

@@ -362,6 +362,17 @@ public class BattleTests
 		Assert.Contains("text over MoneyGenerator(Clone): +5", s.Look());
 	}
 
+	// the health bar is measured on its own frame, not the power bar's
+	[Fact]
+	public void HealthBarShowsTheCapitalsHealth()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		Bars.TotalPowerBarWidth = 114;
+		s.Do("call maintower Health.DoDamage 50", "wait 0.1");
+		Assert.Contains("bar CurrentHealthBar: 93", s.Look());
+	}
+
 	[Fact]
 	public void WinningALevel()
 	{
