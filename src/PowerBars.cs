@@ -30,6 +30,7 @@ public class PowerBars : MonoBehaviour
 	public GameObject NewCoinsTab;
 	bool AlreadyPointed = false;
 	bool AlreadyWonLost = false;
+	bool AlreadySentLost = false;
 	
     void Start()
     {
@@ -320,7 +321,8 @@ public class PowerBars : MonoBehaviour
         	TotalHealthBar.GetComponent<TweenColor>().enabled = false;
         }
         
-        if( CurrentHealth <= 0 ){
+        if( CurrentHealth <= 0 && AlreadySentLost == false ){
+        	AlreadySentLost = true;
         	
         	if( PhotonNetwork.inRoom == true ){
 	        	GameObject InGameChat = GameObject.Find("InRoomChat");
