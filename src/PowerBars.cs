@@ -134,6 +134,9 @@ public class PowerBars : MonoBehaviour
 				PlayerPrefs.SetInt("PlayerLosses", losses);
 			}
 		}
+		else{
+			Debug.Log("points www error: "+ wwwform.error);
+		}
     }
     
     
