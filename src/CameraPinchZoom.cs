@@ -27,7 +27,8 @@ public class CameraPinchZoom : MonoBehaviour {
 	public Vector3 velocity; //used for pan
 
 	public void FocusOnObject(GameObject obj) {
-		transform.position = gameObject.transform.position;
+		SelectedGameObject = obj;
+		transform.position = new Vector3(obj.transform.position.x, obj.transform.position.y, transform.position.z);
 		IsFocused = true;
 	}
 
@@ -64,8 +65,8 @@ public class CameraPinchZoom : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (IsFocused) {
-			transform.position = gameObject.transform.position;
+		if (IsFocused && SelectedGameObject != null) {
+			transform.position = new Vector3(SelectedGameObject.transform.position.x, SelectedGameObject.transform.position.y, transform.position.z);
 		}
 
 

@@ -46,6 +46,19 @@ public class BattleTests
 		Assert.Equal(70, UnityEngine.Camera.main.orthographicSize, 1);
 	}
 
+	[Fact]
+	public void CameraFocusesOnAnObjectAndFollowsIt()
+	{
+		using var s = new Session();
+		s.StartLevel(1);
+		Transform tower = Session.Enemy("maintower(Clone)").transform;
+		Session.Get<CameraPinchZoom>("Main Camera").FocusOnObject(tower.gameObject);
+		Assert.Equal(new Vector3(310, 6, -10), Camera);
+		tower.position = new Vector3(300, 6, 0);
+		s.Do("wait 0.1");
+		Assert.Equal(new Vector3(300, 6, -10), Camera);
+	}
+
 	[Theory]
 	[InlineData(1, 30)]
 	[InlineData(2, 90)]
