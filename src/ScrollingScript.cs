@@ -20,7 +20,7 @@ public class ScrollingScript : MonoBehaviour {
 	
 	    uvOffset += ( uvAnimationRate * Time.deltaTime * OffSpeed );
 		
-		if(this.Inverted) uvOffset *= -1;
+		if(this.Inverted) uvOffset -= 2 * ( uvAnimationRate * Time.deltaTime * OffSpeed );
 		
 	
 		if( GetComponent<Renderer>().enabled )

@@ -30,6 +30,12 @@ public class EffectTests
 		Assert.True(GameObject.Find("Clouds").GetComponent<Renderer>().material.mainTextureOffset.x > clouds.x);
 		s.Do("drag 200");
 		Assert.True(satellite.transform.position.x > x);
+		// an inverted background scrolls the other way
+		Session.Get<ScrollingScript>("Clouds").Inverted = true;
+		clouds = GameObject.Find("Clouds").GetComponent<Renderer>().material.mainTextureOffset;
+		s.Do("drag -200");
+		Assert.True(GameObject.Find("Clouds").GetComponent<Renderer>().material.mainTextureOffset.x < clouds.x);
+		s.Do("drag 200");
 		satellite.transform.position = new Vector3(521, 80, 0);
 		s.Do("wait 0.1");
 		Assert.True(satellite.transform.position.x < 0);
