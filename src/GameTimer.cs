@@ -2,7 +2,7 @@ using System.Collections;
 
 internal static class GameTimer
 {
-    static double gameTimeElapsed;
+    static double gameTimeElapsed => UnityEngine.Time.time;
     public static IEnumerator Wait(double seconds)
     {
         // Zero or negative seconds finishes without yielding a frame.
