@@ -235,6 +235,7 @@ public class BattleTests
 		Assert.Equal(power, Bars.CurrentPower);
 		s.Do("wait 20");
 		Assert.True(spark == null);
+		Assert.Equal(power, Bars.CurrentPower);
 	}
 
 	[Fact]
