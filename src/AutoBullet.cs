@@ -68,7 +68,7 @@ public class AutoBullet : MonoBehaviour {
 		Altitude = (int)transform.position.y;
 
 		if(HasLaunched == true) {
-			if(rotating == true) {
+			if(rotating == true && HittingObject != null) {
 				// Speed is reset every frame along the current facing, so the missile follows its
 				// turn at a constant 25 units per second.
 				RigidObj.velocity = transform.right * 25f;

@@ -12,10 +12,6 @@ public class BattleTests
 	// The first commit's Airplane.OnMouseDown updates a fuel gauge that only lift-up finds, and throws.
 	static void ForgetFirstTapError() => Engine.Errors.RemoveAll(e => e.Contains("in Airplane.OnMouseDown"));
 
-	// The first commit's AutoBullet.Update steers toward HittingObject, which stays null when no
-	// cannon of the other side stood in range as the shell turned.
-	static void ForgetHomingErrors() => Engine.Errors.RemoveAll(e => e.Contains("in AutoBullet.Update"));
-
 	// Power plants, money generator, com tower, battle lab and launch pad: what aircraft and missiles need.
 	static void Base(Session s) =>
 		s.Build(2000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("PowerPlantIcon", 150), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("LaunchPadIcon", -450));
@@ -73,7 +69,6 @@ public class BattleTests
 		s.Do("wait " + seconds);
 		Assert.True(s.Lines("object ").Count(l => l.Contains(" enemy ")) >= 4);
 		Assert.True(Session.Mine("maintower").TotalHealth < 100);
-		ForgetHomingErrors();
 	}
 
 	[Fact]
@@ -251,6 +246,19 @@ public class BattleTests
 		Assert.True(shell.HittingObject.GetComponent<Health>().IsOwner);
 	}
 
+	// with no cannon of mine in range the shell flies on unsteered and comes down
+	[Fact]
+	public void AiHomingShellWithNoTargetComesDown()
+	{
+		using var s = new Session();
+		s.StartLevel(2);
+		Session.Mine("maintower").TotalHealth = 100000;
+		s.Do("wait 176");
+		AutoBullet shell = Object.FindObjectsOfType<AutoBullet>().Single();
+		s.Do("wait 10");
+		Assert.True(shell == null);
+	}
+
 	[Fact]
 	public void AircraftLiftsFliesBombsAndLands()
 	{
@@ -323,7 +331,6 @@ public class BattleTests
 		for (int i = 0; i < 30 && missile != null; i++, s.Do("wait 0.5")) last = missile.position;
 		Assert.InRange(last.x, 25, 60);
 		Assert.InRange(last.y, 0, 15);
-		ForgetHomingErrors();
 	}
 
 	// the anti-air cannon, and the shield building's auto turret
@@ -356,7 +363,6 @@ public class BattleTests
 		for (int i = 0; i < 40 && missile != null && laser.Target == null; i++) s.Do("wait 0.5");
 		Assert.Same(missile.gameObject, laser.Target);
 		Assert.True(missile.TotalHealth < 20);
-		ForgetHomingErrors();
 	}
 
 	[Fact]
