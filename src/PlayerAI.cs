@@ -53,10 +53,9 @@ public class PlayerAI : MonoBehaviour {
 
 	public void StopAllAILevels()
 	{
-		// Coroutines are stopped by name, which only affects ones started with that string; the
-		// ones started by IEnumerator in CannonShootIntense are not matched by this call.
-		StopCoroutine("ShootCannonAtTime");
-		StopCoroutine("ShootMultipleCannonAtTime");
+		// The volleys are started by IEnumerator in CannonShootIntense, which a stop by name does not
+		// match, so all of this script's coroutines are stopped.
+		StopAllCoroutines();
 	}
 
 	public void CheckAI()

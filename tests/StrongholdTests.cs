@@ -133,6 +133,21 @@ public class StrongholdTests
 		Assert.Equal(level, Session.Get<PlayerAI>("UI Root").FightingLevelNow);
 	}
 
+	// a new level stops the volleys of the last one
+	[Fact]
+	public void PlayerAiStopsItsVolleysWhenItsLevelChanges()
+	{
+		using var s = BattleBob();
+		Health capital = Session.Get<Health>("maintower");
+		capital.TotalHealth = 100000;
+		s.Do("wait 4", "call maintower(Clone) Health.DoDamage 40", "wait 10");
+		Assert.Equal(0, Session.Get<PlayerAI>("UI Root").FightingLevelNow);
+		s.Do("wait 10");
+		int health = capital.TotalHealth;
+		s.Do("wait 5");
+		Assert.Equal(health, capital.TotalHealth);
+	}
+
 	[Fact]
 	public void ResearchLowersBuildingCostsInPlayerBattles()
 	{

@@ -152,6 +152,7 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine as IEnumerator, methodName);
 		}
 		public void StopCoroutine(string methodName) => Engine.coroutines.RemoveAll(c => c.owner == this && c.name == methodName);
+		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
 
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Engine.time + time });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
