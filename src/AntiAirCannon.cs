@@ -41,6 +41,8 @@ public class AntiAirCannon : MonoBehaviour {
 		// A radius of 120 with layer mask 5, which as a bit mask means layers 0 and 2, not layer
 		// 5.
 		Collider[] hitColliders = Physics.OverlapSphere(transform.position,120,5); 
+		// Cleared on each search, so the gun stops once no plane is left in range.
+		CanShoot = false;
 		foreach (Collider hit in hitColliders) {
 
 			
@@ -64,8 +66,7 @@ public class AntiAirCannon : MonoBehaviour {
 				
 				thishit = hit;
 				
-				// Whichever matching collider comes last in the array becomes the target. CanShoot
-				// stays true after a target leaves, as nothing clears it.
+				// Whichever matching collider comes last in the array becomes the target.
 				if (thisdist <= 120) {
 					CanShoot = true;
 				} else {

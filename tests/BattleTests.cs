@@ -349,6 +349,19 @@ public class BattleTests
 		Assert.True(plane == null || plane.TotalHealth < 40);
 	}
 
+	// once the plane is down, or out of range, the defence stops firing
+	[Theory]
+	[InlineData("AntiAirCannon")]
+	public void AirDefenceStopsOnceNoPlaneIsLeft(string defence)
+	{
+		using var s = PlaneOnThePad();
+		s.Place("AdvancedPowerGen", 550);
+		s.Place(defence, -700);
+		s.Do("click AirPlane(Clone)", "click AirLiftUp", "wait 15");
+		ForgetFirstTapError();
+		Assert.Empty(Object.FindObjectsOfType<FlakBullet>());
+	}
+
 	[Fact]
 	public void LaserFiresOnTheNearestEnemyInRange()
 	{
