@@ -36,6 +36,8 @@ public class AutoTurret : MonoBehaviour {
 	void FindObjectsNearby() {
 		// Uses the same layer mask as the flak gun, so layers 0 and 2.
 		Collider[] hitColliders = Physics.OverlapSphere(transform.position,120,5);
+		// A plane found on the last search but gone now is no longer a target.
+		thishit = null;
 		foreach (Collider hit in hitColliders) {
 			
 			
@@ -61,16 +63,16 @@ public class AutoTurret : MonoBehaviour {
 	
 	void Update () {
 		Debug.Log ("Angle: " + thisrotang);
-		// Nothing sets CanShoot back to false, so once the angle has been in range the turret
-		// keeps firing even after the target is gone.
-		if (thisrotang < 85f && thisrotang > -85) {
+		// The turret fires only while a plane is in range, and stops once it is gone.
+		if (thishit != null && thisrotang < 85f && thisrotang > -85) {
 
-			// The barrel spins about an axis built from the angle, at 5° per second, rather than
-			// moving toward a target angle.
-			CannonBarrel.transform.RotateAround(RotatePoint.transform.position,new Vector3(0,0,subrot), 5 * Time.deltaTime);
+			// The barrel turns about the pivot toward the target angle, easing in as it closes.
+			CannonBarrel.transform.RotateAround(RotatePoint.transform.position,Vector3.forward, Mathf.DeltaAngle(CannonBarrel.transform.eulerAngles.z, thisrotang) * 5 * Time.deltaTime);
 
 			
 			CanShoot = true;
+		} else {
+			CanShoot = false;
 		}
 		
 		if (CanShoot) {

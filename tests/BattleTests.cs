@@ -10,7 +10,7 @@ public class BattleTests
 	static PowerBars Bars => Session.Get<PowerBars>("UI Root");
 
 	// The first commit's Airplane.OnMouseDown updates a fuel gauge that only lift-up finds, and throws.
-	static void ForgetFirstTapError() => Engine.Errors.RemoveAll(e => e.Contains("in Airplane.OnMouseDown"));
+	internal static void ForgetFirstTapError() => Engine.Errors.RemoveAll(e => e.Contains("in Airplane.OnMouseDown"));
 
 	// Power plants, money generator, com tower, battle lab and launch pad: what aircraft and missiles need.
 	static void Base(Session s) =>
@@ -352,6 +352,7 @@ public class BattleTests
 	// once the plane is down, or out of range, the defence stops firing
 	[Theory]
 	[InlineData("AntiAirCannon")]
+	[InlineData("ShieldGenerator")]
 	public void AirDefenceStopsOnceNoPlaneIsLeft(string defence)
 	{
 		using var s = PlaneOnThePad();
@@ -360,6 +361,20 @@ public class BattleTests
 		s.Do("click AirPlane(Clone)", "click AirLiftUp", "wait 15");
 		ForgetFirstTapError();
 		Assert.Empty(Object.FindObjectsOfType<FlakBullet>());
+	}
+
+	[Fact]
+	public void ShieldTurretAimsAtAPlane()
+	{
+		using var s = PlaneOnThePad();
+		s.Place("AdvancedPowerGen", 550);
+		Session.Mine("AirPlane(Clone)").TotalHealth = 1000;
+		s.Place("ShieldGenerator", -700);
+		s.Do("click AirPlane(Clone)", "click AirLiftUp", "wait 4");
+		ForgetFirstTapError();
+		Transform barrel = Object.FindObjectsOfType<AutoTurret>().Single().CannonBarrel.transform;
+		Vector3 toPlane = (Session.Mine("AirPlane(Clone)").transform.position - barrel.position).normalized;
+		Assert.True(Vector3.Dot(barrel.up, toPlane) > 0.98f);
 	}
 
 	[Fact]

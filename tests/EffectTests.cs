@@ -89,8 +89,12 @@ public class EffectTests
 	{
 		using var s = new Session();
 		s.StartLevel(1);
-		s.Build(2000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("AdvancedPowerGen", 550), ("ShieldGenerator", 650));
-		s.Do("wait 3");
+		s.Build(2000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("PowerPlantIcon", 150), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("LaunchPadIcon", -450), ("AirplaneIcon", -450), ("AdvancedPowerGen", 550), ("ShieldGenerator", -700));
+		// a plane climbing high over the shield draws the turret's fire
+		Session.Mine("AirPlane(Clone)").TotalHealth = 1000;
+		s.Do("click AirPlane(Clone)", "click AirLiftUp", "wait 1.5", "press AirRotLeft", "wait 1.5", "release AirRotLeft", "wait 2");
+		BattleTests.ForgetFirstTapError();
+		Assert.True(Session.Mine("AirPlane(Clone)").transform.position.y > 70);
 		Assert.Contains("I hit something: FlakBullet(Clone)", s.Logged.ToString());
 		Assert.NotEmpty(Object.FindObjectsOfType<FlakBullet>());
 		Assert.All(Object.FindObjectsOfType<FlakBullet>(), f => Assert.True(f.transform.position.y < 46));
