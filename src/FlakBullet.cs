@@ -15,9 +15,9 @@ public class FlakBullet : MonoBehaviour {
 	void Start () 
 	{
 		Destroy(gameObject, 5.0f);
-		// Integer overloads with an exclusive maximum: RanRange is 0 to 4 and RanAngle is -10 to
-		// 9.
-		RanRange = Random.Range(0, 5);
+		// Integer overloads with an exclusive maximum: RanRange is 1 to 4 (a distance below 0 is
+		// never reached, so 0 would never burst) and RanAngle is -10 to 9.
+		RanRange = Random.Range(1, 5);
 		RanAngle = Random.Range(-10, 10);
 	}
 	
