@@ -195,10 +195,10 @@ public class AI2 : MonoBehaviour {
             // Each build and each shot fires only on the tick whose whole second matches its
             // number exactly.
             if (RealTime == 4) {
-                PlaceObject("MoneyGenerator1","MoneyGenerator",-10.34862f, -0.3193467f);
+                PlaceObject("MoneyGen1","MoneyGenerator",-10.34862f, -0.3193467f);
             }
             if (RealTime == 7) {
-                PlaceObject("MoneyGenerator2","MoneyGenerator",10.84441f, -0.3193448f);
+                PlaceObject("MoneyGen2","MoneyGenerator",10.84441f, -0.3193448f);
             }
             if (RealTime == 16) {
                 PlaceObject("PowerPlant1", "powerplant", -25.29102f, -1.119349f);
@@ -210,7 +210,7 @@ public class AI2 : MonoBehaviour {
                 PlaceObject("ComTower1","ComTower",-44.18848f, 3.580655f);
             }
             if (RealTime == 50) {
-                PlaceObject("PowerPlant1","powerplant",-34.25069f, -1.119347f);
+                PlaceObject("PowerPlant2","powerplant",-34.25069f, -1.119347f);
             }
             if (RealTime == 60) {
                 PlaceObject("BattleLab1","BattleLab",17.68307f, 3.680654f);
@@ -389,13 +389,12 @@ public class AI2 : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns true when obj is null or destroyed, which is the opposite of what IsObjectAlive
-    /// returns.
+    /// Returns false when obj is null or destroyed, as IsObjectAlive does.
     /// </summary>
     public bool CheckIfObjectAlive(GameObject obj) {
         if (obj != null) {
-            return false;
+            return true;
         }
-        return true;
+        return false;
     }
 }
