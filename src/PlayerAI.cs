@@ -476,8 +476,8 @@ public class PlayerAI : MonoBehaviour {
 	{
 		if(obj != null)
 		{
-			return false;
+			return true;
 		}
-		return true;
+		return false;
 	}
 }
