@@ -98,7 +98,7 @@ public class Flight : MonoBehaviour {
 	}
 	public void LiftDown()
 	{
-		IsRotateLeft = true;
+		IsLiftDown = true;
 	}
 	public void RotateRight()
 	{
