@@ -203,8 +203,8 @@ public class Airplane : MonoBehaviour {
 	}
 
 	void OnDestroy() {
-		// The MasterGUI check avoids touching the UI while the scene is unloading.
-		if (UIRoot.GetComponent<MasterGUI> () != null) {
+		// The UI Root and MasterGUI checks avoid touching the UI while the scene is unloading.
+		if (UIRoot != null && UIRoot.GetComponent<MasterGUI> () != null) {
 			GetComponent<Flight>().IsFlying = false;
 			GetComponent<Flight>().IsLiftUp = false;
 			GetComponent<Flight>().TrackCamera = false;
