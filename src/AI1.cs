@@ -145,7 +145,7 @@ public class AI1 : MonoBehaviour {
 
 				//check if cannon is alive or dead, if its not alive build a new one
 				if(IsObjectAlive(Cannon1) == false){
-					PlaceObject("Cannon1", "Cannon", -25f);
+					PlaceObject("Cannon1", "Cannon", -80f);
 				}
 				break;
 
