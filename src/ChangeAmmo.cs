@@ -21,7 +21,7 @@ public class ChangeAmmo : MonoBehaviour {
 
 	void Start () 
 	{
-		CurrentType = 1;
+		CurrentType = 2;
 		BulletName = "BulletBasic";
 		BulletsAmount.text = "0";
 		UIRoot = GameObject.Find("UI Root");

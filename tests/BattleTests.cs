@@ -178,10 +178,11 @@ public class BattleTests
 		Assert.Equal("1", s.Label("BasicBUlletIcon/AmountLabel"));
 		Assert.Equal("0", s.Label("LongRangeBulletIcon/AmountLabel"));
 		Assert.Equal("98", s.Label("MyMoneyLabel"));
-		s.Do("click SelectedAmmo", "wait 0.1");
-		Assert.Equal(new[] { "Basic Bullet", "1" }, new[] { s.Label("SelectedAmmo/BulletLabel"), s.Label("SelectedAmmo/BulletsAmount") });
+		// the first tap moves on from the basic bullet; after the last type it comes back
 		s.Do("click SelectedAmmo", "wait 0.1");
 		Assert.Equal(new[] { "Long Range Bullet", "0" }, new[] { s.Label("SelectedAmmo/BulletLabel"), s.Label("SelectedAmmo/BulletsAmount") });
+		s.Do("click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "wait 0.1");
+		Assert.Equal(new[] { "Basic Bullet", "1" }, new[] { s.Label("SelectedAmmo/BulletLabel"), s.Label("SelectedAmmo/BulletsAmount") });
 
 		// each tap reads the money the last one left
 		PlayerPrefs.SetInt("Money", 5);
@@ -216,7 +217,7 @@ public class BattleTests
 		using var s = new Session();
 		s.StartLevel(1);
 		s.Build(1000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("BasicCannon", -680));
-		s.Do("wait 12", "click EMPBombIcon", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo");
+		s.Do("wait 12", "click EMPBombIcon", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo");
 		Assert.Equal("EMP Bomb", s.Label("SelectedAmmo/BulletLabel"));
 		int power = Bars.CurrentPower;
 		s.Do("click Cannon(Clone)", "press CannonRight", "wait 0.44", "release CannonRight", "click FireButton", "wait 14");

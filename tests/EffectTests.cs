@@ -66,7 +66,7 @@ public class EffectTests
 		using var s = new Session();
 		s.StartLevel(1);
 		s.Build(1000, ("MoneyGenIcon", -150), ("PowerPlantIcon", -250), ("ComTowerIcon", -350), ("BattleLabIcon", 250), ("BasicCannon", -450));
-		s.Do("wait 12", "click TriBombIcon", "click LongRangeBulletIcon", "click SelectedAmmo", "click SelectedAmmo", "click SelectedAmmo");
+		s.Do("wait 12", "click TriBombIcon", "click LongRangeBulletIcon", "click SelectedAmmo", "click SelectedAmmo");
 		Assert.Equal("Tri Bomb", s.Label("SelectedAmmo/BulletLabel"));
 		s.Do("click Cannon(Clone)", "press CannonRight", "wait 1.72", "release CannonRight", "click FireButton", "wait 6");
 		StickyBomb bomb = Object.FindObjectsOfType<StickyBomb>().Single();
