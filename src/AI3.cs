@@ -417,13 +417,12 @@ public class AI3 : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns true for a null or destroyed object, which is the opposite of what IsObjectAlive
-    /// returns.
+    /// Returns false for a null or destroyed object, as IsObjectAlive does.
     /// </summary>
     public bool CheckIfObjectAlive(GameObject obj) {
         if (obj != null) {
-            return false;
+            return true;
         }
-        return true;
+        return false;
     }
 }

@@ -413,13 +413,13 @@ public class AI4 : MonoBehaviour {
 
 
 	/// <summary>
-	/// Returns true when obj is null, which is the opposite of IsObjectAlive.
+	/// Returns false when obj is null, as IsObjectAlive does.
 	/// </summary>
 	public bool CheckIfObjectAlive(GameObject obj) {
 		if (obj != null) {
-			return false;
-		} else {
 			return true;
+		} else {
+			return false;
 		}
 	}
 

@@ -410,9 +410,9 @@ public void UpdateAIFuntions(){
 
 	public bool CheckIfObjectAlive(GameObject obj){
 		if(obj != null){
-			return false;
-		}else{
 			return true;
+		}else{
+			return false;
 		}
 	}
 }
