@@ -348,19 +348,8 @@ public class BattleTests
 		Health plane = Session.Mine("AirPlane(Clone)");
 		s.Do("wait 5");
 		Assert.True(plane == null || plane.TotalHealth < 40);
-	}
-
-	// once the plane is down, or out of range, the defence stops firing
-	[Theory]
-	[InlineData("AntiAirCannon")]
-	[InlineData("ShieldGenerator")]
-	public void AirDefenceStopsOnceNoPlaneIsLeft(string defence)
-	{
-		using var s = PlaneOnThePad();
-		s.Place("AdvancedPowerGen", 550);
-		s.Place(defence, -700);
-		s.Do("click AirPlane(Clone)", "click AirLiftUp", "wait 15");
-		ForgetFirstTapError();
+		// once the plane is down, or out of range, the defence stops firing
+		s.Do("wait 10");
 		Assert.Empty(Object.FindObjectsOfType<FlakBullet>());
 	}
 
