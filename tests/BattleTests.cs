@@ -9,7 +9,7 @@ public class BattleTests
 	static Vector3 Camera => UnityEngine.Camera.main.transform.position;
 	static PowerBars Bars => Session.Get<PowerBars>("UI Root");
 
-	// The first commit's Airplane.OnMouseDown updates a fuel gauge that only lift-up finds, and throws.
+	// Airplane.OnMouseDown updates a fuel gauge that only lift-up finds, and throws.
 	internal static void ForgetFirstTapError() => Engine.Errors.RemoveAll(e => e.Contains("in Airplane.OnMouseDown"));
 
 	// Power plants, money generator, com tower, battle lab and launch pad: what aircraft and missiles need.

@@ -121,7 +121,7 @@ sealed class Session : IDisposable
 		server.Stop();
 		File.Delete(prefs);
 		File.Delete(authority);
-		// The first commit's ObjectPurchases.ChooseObjects strips the preview of parts that the
+		// ObjectPurchases.ChooseObjects strips the preview of parts that the
 		// building's scripts, which it keeps, then fail without.
 		Assert.DoesNotContain(Engine.Errors, e => !e.Split('\n')[0].Contains(" on ghost-"));
 	}
