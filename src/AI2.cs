@@ -83,52 +83,52 @@ public class AI2 : MonoBehaviour {
     /// stored.
     /// </summary>
     public void PlaceObject(string obj, string objname, float dist, float y = 0) {
-        GameObject ObjectASelf = Instantiate(Resources.Load(objname)) as GameObject;
+        GameObject TempObject = Instantiate(Resources.Load(objname)) as GameObject;
         // y is absolute, not relative to the tower. The default of 0 puts the object at ground
         // height.
-        ObjectASelf.transform.position = new Vector3(AIMainTower.transform.position.x + dist, y, 0);
+        TempObject.transform.position = new Vector3(AIMainTower.transform.position.x + dist, y, 0);
         Debug.Log("making object: " + obj);
         if (obj == "Cannon1") {
-            Cannon1 = ObjectASelf;
+            Cannon1 = TempObject;
             // Cannons are flagged as AI-owned and given an AiCannon component before they can be
             // told to fire.
             Cannon1.GetComponent<Cannon>().AiCannon = true;
-            ObjectASelf.AddComponent<AiCannon>();
+            TempObject.AddComponent<AiCannon>();
         }
         if (obj == "Cannon2") {
-            Cannon2 = ObjectASelf;
+            Cannon2 = TempObject;
             Cannon2.GetComponent<Cannon>().AiCannon = true;
-            ObjectASelf.AddComponent<AiCannon>();
+            TempObject.AddComponent<AiCannon>();
         }
         if (obj == "TallCannon1") {
-            TallCannon1 = ObjectASelf;
+            TallCannon1 = TempObject;
             TallCannon1.GetComponent<Cannon>().AiCannon = true;
-            ObjectASelf.AddComponent<AiCannon>();
+            TempObject.AddComponent<AiCannon>();
         }
         if (obj == "BattleLab1")
         {
-            BattleLab1 = ObjectASelf;
+            BattleLab1 = TempObject;
         }
         if (obj == "MoneyGen1") {
-            MoneyGen1 = ObjectASelf;
+            MoneyGen1 = TempObject;
         }
         if (obj == "MoneyGen2") {
-            MoneyGen2 = ObjectASelf;
+            MoneyGen2 = TempObject;
         }
         if (obj == "MoneyGen3") {
-            MoneyGen3 = ObjectASelf;
+            MoneyGen3 = TempObject;
         }
         if (obj == "AntiAir1") {
-            AntiAir1 = ObjectASelf;
+            AntiAir1 = TempObject;
         }
         if (obj == "LaunchPad1") {
-            LaunchPad1 = ObjectASelf;
+            LaunchPad1 = TempObject;
         }
         if (obj == "LaunchPad2") {
-            LaunchPad2 = ObjectASelf;
+            LaunchPad2 = TempObject;
         }
         if (obj == "Missle1") {
-            Missle1 = ObjectASelf;
+            Missle1 = TempObject;
             // The int overload of Random.Range excludes the upper bound, so Fuel is set to a value
             // from 85 to 99.
             var rndy = Random.Range(85, 100);
@@ -136,20 +136,20 @@ public class AI2 : MonoBehaviour {
         }
 
         if (obj == "Laser1") {
-            Laser1 = ObjectASelf;
-            ObjectASelf.GetComponent<Laser>().IsAI = true;
+            Laser1 = TempObject;
+            TempObject.GetComponent<Laser>().IsAI = true;
          }
         if (obj == "Laser2") {
-            Laser2 = ObjectASelf;
+            Laser2 = TempObject;
         }
         if (obj == "PowerPlant1") {
-            PowerPlant1 = ObjectASelf;
+            PowerPlant1 = TempObject;
         }
         if (obj == "PowerPlant2") {
-            PowerPlant2 = ObjectASelf;
+            PowerPlant2 = TempObject;
         }
         if (obj == "PowerPlant3") {
-            PowerPlant3 = ObjectASelf;
+            PowerPlant3 = TempObject;
         }
     }
     public void RotateCannon(GameObject obj, string dir) {

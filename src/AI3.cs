@@ -81,72 +81,72 @@ public class AI3 : MonoBehaviour {
     /// are kept in a field. Any other name spawns the object without storing a reference to it.
     /// </summary>
     public void PlaceObject(string obj, string objname, float dist, float y = 0) {
-        GameObject ObjectASelf = Instantiate(Resources.Load(objname)) as GameObject;
+        GameObject TempObject = Instantiate(Resources.Load(objname)) as GameObject;
         // y is an absolute height, while x is relative to the main tower.
-        ObjectASelf.transform.position = new Vector3(AIMainTower.transform.position.x + dist, y, 0);
+        TempObject.transform.position = new Vector3(AIMainTower.transform.position.x + dist, y, 0);
         Debug.Log("making object: " + obj);
         if (obj == "Cannon1") {
-            Cannon1 = ObjectASelf;
+            Cannon1 = TempObject;
             // The AI flag and the AiCannon component are set on every cannon slot before it
             // receives fire orders.
             Cannon1.GetComponent<Cannon>().AiCannon = true;
-            ObjectASelf.AddComponent<AiCannon>();
+            TempObject.AddComponent<AiCannon>();
         }
         if (obj == "Cannon2") {
-            Cannon2 = ObjectASelf;
+            Cannon2 = TempObject;
             Cannon2.GetComponent<Cannon>().AiCannon = true;
-            ObjectASelf.AddComponent<AiCannon>();
+            TempObject.AddComponent<AiCannon>();
         }
         if (obj == "TallCannon1") {
-            TallCannon1 = ObjectASelf;
+            TallCannon1 = TempObject;
             TallCannon1.GetComponent<Cannon>().AiCannon = true;
-            ObjectASelf.AddComponent<AiCannon>();
+            TempObject.AddComponent<AiCannon>();
         }
         if (obj == "BattleLab1")
         {
-            BattleLab1 = ObjectASelf;
+            BattleLab1 = TempObject;
         }
         if (obj == "MoneyGen1") {
-            MoneyGen1 = ObjectASelf;
+            MoneyGen1 = TempObject;
         }
         if (obj == "MoneyGen2") {
-            MoneyGen2 = ObjectASelf;
+            MoneyGen2 = TempObject;
         }
         if (obj == "MoneyGen3") {
-            MoneyGen3 = ObjectASelf;
+            MoneyGen3 = TempObject;
         }
         if (obj == "AntiAir1") {
-            AntiAir1 = ObjectASelf;
+            AntiAir1 = TempObject;
         }
         if (obj == "LaunchPad1") {
-            LaunchPad1 = ObjectASelf;
+            LaunchPad1 = TempObject;
         }
         if (obj == "LaunchPad2") {
-            LaunchPad2 = ObjectASelf;
+            LaunchPad2 = TempObject;
         }
         if (obj == "Missle1") {
-            Missle1 = ObjectASelf;
+            Missle1 = TempObject;
             // The int overload of Random.Range excludes 100, so Fuel falls between 85 and 99.
             var rndy = Random.Range(85, 100);
             Missle1.GetComponent<Flight>().Fuel = rndy;
         }
 
         if (obj == "Laser1") {
-            Laser1 = ObjectASelf;
+            Laser1 = TempObject;
             // Only Laser1 is marked as AI-owned.
-            ObjectASelf.GetComponent<Laser>().IsAI = true;
+            TempObject.GetComponent<Laser>().IsAI = true;
          }
         if (obj == "Laser2") {
-            Laser2 = ObjectASelf;
+            Laser2 = TempObject;
         }
         if (obj == "PowerPlant1") {
-            PowerPlant1 = ObjectASelf;
+            PowerPlant1 = TempObject;
         }
         if (obj == "PowerPlant2") {
-            PowerPlant2 = ObjectASelf;
+            PowerPlant2 = TempObject;
         }
         if (obj == "PowerPlant3") {
-            PowerPlant3 = ObjectASelf;
+            PowerPlant3 = TempObject;
         }
     }
     public void RotateCannon(GameObject obj, string dir) {
