@@ -131,8 +131,7 @@ public class AI2 : MonoBehaviour {
             Missle1 = TempObject;
             // The int overload of Random.Range excludes the upper bound, so Fuel is set to a value
             // from 85 to 99.
-            var rndy = Random.Range(85, 100);
-            Missle1.GetComponent<Flight>().Fuel = rndy;
+            Missle1.GetComponent<Flight>().Fuel = Random.Range(85, 100);
         }
 
         if (obj == "Laser1") {

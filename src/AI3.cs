@@ -127,8 +127,7 @@ public class AI3 : MonoBehaviour {
         if (obj == "Missle1") {
             Missle1 = TempObject;
             // The int overload of Random.Range excludes 100, so Fuel falls between 85 and 99.
-            var rndy = Random.Range(85, 100);
-            Missle1.GetComponent<Flight>().Fuel = rndy;
+            Missle1.GetComponent<Flight>().Fuel = Random.Range(85, 100);
         }
 
         if (obj == "Laser1") {
