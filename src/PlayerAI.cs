@@ -342,8 +342,8 @@ public class PlayerAI : MonoBehaviour {
 	public void PlaceObject(string obj, string objname, float dist, float y = 0)
 	{
 		
-		GameObject Ghost = Instantiate(Resources.Load(objname)) as GameObject;
-		Ghost.transform.position = new Vector3(AIMainTower.transform.position.x + dist, y, 0);
+		GameObject TempObject = Instantiate(Resources.Load(objname)) as GameObject;
+		TempObject.transform.position = new Vector3(AIMainTower.transform.position.x + dist, y, 0);
 		Debug.Log("making object: " + obj);
 	}
 
