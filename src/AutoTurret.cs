@@ -119,7 +119,7 @@ public class AutoTurret : MonoBehaviour {
 
 	}
 
-	void ShootBarrel(float num) {
+	void ShootBarrel(float xOffset) {
 		GameObject newobj;
 		if (PlayerPrefs.GetInt ("Multiplayer") == 1) {
 			
@@ -134,7 +134,7 @@ public class AutoTurret : MonoBehaviour {
 		//clone shoot
 		
 		newobj.transform.rotation = CannonBarrel.transform.rotation;
-		newobj.transform.position = new Vector3(CannonBarrel.transform.position.x + num,CannonBarrel.transform.position.y,CannonBarrel.transform.position.z); 
+		newobj.transform.position = new Vector3(CannonBarrel.transform.position.x + xOffset,CannonBarrel.transform.position.y,CannonBarrel.transform.position.z); 
 		
 		
 		//bullet rigid
