@@ -187,11 +187,11 @@ public class Cannon : MonoBehaviour {
 
 
 	//shoot bullets over and over SplASH single player demo mode
-	public void ShootMultiple(string n, int a) {
+	public void ShootMultiple(string name, int count) {
 		
 		
 		// The count argument is not used; the coroutine always fires four shots.
-		StartCoroutine (RunShootMultiple (n));
+		StartCoroutine (RunShootMultiple (name));
 	}
 	
 	/// <summary>
