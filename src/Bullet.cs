@@ -43,13 +43,13 @@ public class Bullet : MonoBehaviour {
 		yield return new WaitForSeconds(0.7f);
 
 		StillActive = false;
-		GameObject thisbullet = Instantiate(Resources.Load("BasicExplosion")) as GameObject;
+		GameObject explosion = Instantiate(Resources.Load("BasicExplosion")) as GameObject;
 
-		thisbullet.transform.position = gameObject.transform.position;		
+		explosion.transform.position = gameObject.transform.position;		
 		
-		AudioSource.PlayClipAtPoint(ExplosionSound,thisbullet.transform.position);
+		AudioSource.PlayClipAtPoint(ExplosionSound,explosion.transform.position);
 
-		thisbullet.isStatic = true;
+		explosion.isStatic = true;
 
 		Destroy (gameObject); 
 
@@ -82,9 +82,9 @@ public class Bullet : MonoBehaviour {
 			collision.gameObject.GetComponent<PowerGen>().HitByEMP();
 		}
 
-		GameObject hasSmoke = (GameObject) Instantiate (postSmoke);
-		hasSmoke.transform.position = contact.point;
-		hasSmoke.isStatic = true;
+		GameObject smoke = (GameObject) Instantiate (postSmoke);
+		smoke.transform.position = contact.point;
+		smoke.isStatic = true;
 		Destroy (gameObject);
 	}
 
