@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class ShieldGen : MonoBehaviour
 {
-	public ShieldGen()
-	{
-	}
-	
 	private void Start()
 	{
 	}
