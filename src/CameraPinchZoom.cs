@@ -108,9 +108,7 @@ public class CameraPinchZoom : MonoBehaviour {
 
 				// The size is clamped after the height is worked out, so the height comes from the
 				// size before it was clamped.
-				float setPosFlNew = Mathf.Clamp(GetComponent<Camera>().orthographicSize,25,90);
-
-				GetComponent<Camera>().orthographicSize = setPosFlNew;
+				GetComponent<Camera>().orthographicSize = Mathf.Clamp(GetComponent<Camera>().orthographicSize,25,90);
 				GetComponent<Camera>().transform.position = new Vector3(GetComponent<Camera>().transform.position.x,zoomdist,GetComponent<Camera>().transform.position.z);
 
 
