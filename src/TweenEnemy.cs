@@ -44,12 +44,12 @@ public class TweenEnemy : MonoBehaviour
 	/// of them is enough.
 	/// </summary>
 	bool IsSinglePlayer(){
-		GameObject z = GameObject.Find ("UI Root");
-		AI1 a1 = z.GetComponent<AI1>();
-		AI2 a2 = z.GetComponent<AI2>();
-		AI3 a3 = z.GetComponent<AI3>();
-		AI4 a4 = z.GetComponent<AI4>();
-		AI5 a5 = z.GetComponent<AI5>();
+		GameObject root = GameObject.Find ("UI Root");
+		AI1 a1 = root.GetComponent<AI1>();
+		AI2 a2 = root.GetComponent<AI2>();
+		AI3 a3 = root.GetComponent<AI3>();
+		AI4 a4 = root.GetComponent<AI4>();
+		AI5 a5 = root.GetComponent<AI5>();
 
 		if(a1 == null && a2 == null && a3 == null && a4 == null && a5 == null){
 			return false;
