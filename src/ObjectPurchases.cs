@@ -71,7 +71,7 @@ public class ObjectPurchases : MonoBehaviour
 			// PowerUsed is parsed on every check while isChecking is set, so it must hold an
 			// integer string; a sign is allowed because only its magnitude is compared.
 			int powernum = int.Parse(PowerUsed);
-			int usablepower = (int)Mathf.Abs(powernum);
+			int usablepower = Mathf.Abs(powernum);
 
 			// Power plants produce power rather than use it, so these two entries skip the power
 			// check.

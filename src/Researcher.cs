@@ -40,10 +40,10 @@ public class Researcher : MonoBehaviour {
 		foreach(string research in researches)
 		{
 			index++;
-			GameObject myPrefab = ((Object)Resources.Load("ResearchBlock")) as GameObject;
+			GameObject myPrefab = Resources.Load("ResearchBlock") as GameObject;
 	
 			// add to the Grid
-			GameObject block = NGUITools.AddChild(ResearchGrid, myPrefab) as GameObject;
+			GameObject block = NGUITools.AddChild(ResearchGrid, myPrefab);
 			block.tag = "UserBlock";
 			block.name = index + "ResearchBlock";
 
@@ -76,17 +76,17 @@ public class Researcher : MonoBehaviour {
 	public void DeleteAll(){
 		foreach(Transform child in this.ResearchGrid.transform)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)child.gameObject);
+			UnityEngine.Object.Destroy(child.gameObject);
 		}	
 
 		foreach(Transform child2 in this.GetComponent<FetchStrongholds>().BattlesGrid.transform)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)child2.gameObject);
+			UnityEngine.Object.Destroy(child2.gameObject);
 		}
 
 		foreach(Transform child3 in this.GetComponent<FetchStrongholds>().MatchesGrid.transform)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)child3.gameObject);
+			UnityEngine.Object.Destroy(child3.gameObject);
 		}
 
 	}

@@ -48,7 +48,7 @@ public class StrongBuilder : MonoBehaviour {
 			{
 				
 				// create prefab of tower
-				EnemyCapital = ((Object)Instantiate(Resources.Load("maintower"))) as GameObject;
+				EnemyCapital = Instantiate(Resources.Load("maintower")) as GameObject;
 				EnemyCapital.transform.position = new Vector3(310f,6f,0f);
 				EnemyCapital.tag = "UserObject";
 		
@@ -161,7 +161,7 @@ public class StrongBuilder : MonoBehaviour {
 		// build from user-saved layout; another player's layout is mirrored to face me
 		GameObject _rock; 
 		Vector3 myLoc = new Vector3(EnemyCapital.transform.position.x+(owner ? -fx : fx),fy,0);
-		_rock = ((Object)Instantiate(Resources.Load(name))) as GameObject;
+		_rock = Instantiate(Resources.Load(name)) as GameObject;
 		_rock.tag = "UserObject";
 		_rock.transform.position = myLoc;
 		
@@ -194,7 +194,7 @@ public class StrongBuilder : MonoBehaviour {
 		GameObject[] builds = GameObject.FindGameObjectsWithTag("UserObject");
 		foreach (GameObject build in builds) {	
 			
-			Health health = ((Health)build.GetComponent<Health>());
+			Health health = build.GetComponent<Health>();
 			string obj = build.name.Replace("(Clone)", "");
 			if(health != null && health.IsOwner && obj!="maintower"){
 				Object.Destroy(build);
@@ -209,7 +209,7 @@ public class StrongBuilder : MonoBehaviour {
 		GameObject[] builds = GameObject.FindGameObjectsWithTag("UserObject");
 		foreach (GameObject build in builds) {	
 			
-			Health health = ((Health)build.GetComponent<Health>());
+			Health health = build.GetComponent<Health>();
 			if(health != null && health.IsOwner){
 				
 				string obj = build.name.Replace("(Clone)", "");
