@@ -97,12 +97,9 @@ public class PointerPlace : MonoBehaviour {
                 // was at.
                 PlacementCloud.transform.position = new Vector3(hit.point.x, hit.point.y,0);
                     
-                    float Add = IncreaseY;
                     // IncreaseY lifts the ghost above the contact point; for example a hit at (4,
                     // 2) with IncreaseY 1.5 puts the ghost at (4, 3.5, 0).
-                    Vector3 what = new Vector3(hit.point.x, hit.point.y + Add,0);
-                    
-                    CurrentGhostLocation = what;
+                    CurrentGhostLocation = new Vector3(hit.point.x, hit.point.y + IncreaseY,0);
                     
                     GhostObject.transform.position = CurrentGhostLocation;
                     
@@ -277,10 +274,7 @@ public class PointerPlace : MonoBehaviour {
                if(CanReallyPlace)
                {PlacementCloud.gameObject.SetActive(true);
                 PlacementCloud.transform.position = new Vector3(hit.point.x, hit.point.y,0);
-                    float Add = IncreaseY;
-                    Vector3 what = new Vector3(hit.point.x, hit.point.y + Add,0);
-                    
-                    CurrentGhostLocation = what;
+                    CurrentGhostLocation = new Vector3(hit.point.x, hit.point.y + IncreaseY,0);
                     
                     GhostObject.transform.position = CurrentGhostLocation;
                     
@@ -304,8 +298,6 @@ public class PointerPlace : MonoBehaviour {
                 
                 
                 
-                
-                string Hit = hit.transform.name;
                 
                 // Hides the whole ghost object, not just its renderer, so it has to be activated
                 // again on the next valid hit.
