@@ -121,7 +121,6 @@ public class Researcher : MonoBehaviour {
 
 		if (wwwform.error == null){
 			Debug.Log("research www ajax: "+wwwform.data);
-			string data = wwwform.data;
 
 			var N = SimpleJSON.JSON.Parse(wwwform.data);	
 

@@ -85,8 +85,6 @@ public class StrongBuilder : MonoBehaviour {
 		
 		if (wwwform.error == null){
 			
-			string data = wwwform.data;
-			
 			Debug.Log("got it: "+wwwform.data);
 			this.BuildObjArrayFromJson(wwwform.data);
 			
