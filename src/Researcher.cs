@@ -125,28 +125,28 @@ public class Researcher : MonoBehaviour {
 			var N = SimpleJSON.JSON.Parse(wwwform.data);	
 
 			int coins 	 = 	N ["coins"].AsInt;
-			int p_level  = 	N ["level"].AsInt;
-			string p_type  =   N ["type"].Value;
+			int level  = 	N ["level"].AsInt;
+			string research  =   N ["type"].Value;
 
-			if(p_type == "building_cost")
+			if(research == "building_cost")
 			{
-				PlayerPrefs.SetInt("research_building", p_level);	
-				BuildingCostLevel = p_level;
+				PlayerPrefs.SetInt("research_building", level);	
+				BuildingCostLevel = level;
 			}
-			else if(p_type == "shooting_accuracy")
+			else if(research == "shooting_accuracy")
 			{
-				PlayerPrefs.SetInt("research_accuracy", p_level);	
-				ShootingAccuracyLevel = p_level;
+				PlayerPrefs.SetInt("research_accuracy", level);	
+				ShootingAccuracyLevel = level;
 			}
-			else if(p_type == "money_increase")
+			else if(research == "money_increase")
 			{
-				PlayerPrefs.SetInt("research_money", p_level);	
-				MoneyIncreaseLevel = p_level;
+				PlayerPrefs.SetInt("research_money", level);	
+				MoneyIncreaseLevel = level;
 			}
-			else if(p_type == "power_required")
+			else if(research == "power_required")
 			{
-				PlayerPrefs.SetInt("research_power", p_level);	
-				PowerIncreaseLevel = p_level;
+				PlayerPrefs.SetInt("research_power", level);	
+				PowerIncreaseLevel = level;
 			}
 
 			
@@ -160,15 +160,15 @@ public class Researcher : MonoBehaviour {
 			coinLabel2.GetComponent<TweenScale>().ResetToBeginning();
 			coinLabel2.GetComponent<TweenScale>().Play();
 
-			clickedResearch.GetComponent<ResearchBlock>().level = this.LevelNumber(p_type);
-			clickedResearch.GetComponent<ResearchBlock>().price = int.Parse(this.ResearchPrice(p_type));
+			clickedResearch.GetComponent<ResearchBlock>().level = this.LevelNumber(research);
+			clickedResearch.GetComponent<ResearchBlock>().price = int.Parse(this.ResearchPrice(research));
 			clickedResearch.GetComponent<ResearchBlock>().UpdatePricingColor();
 
-			Debug.Log("setting price: " + int.Parse(this.ResearchPrice(p_type)));
+			Debug.Log("setting price: " + int.Parse(this.ResearchPrice(research)));
 
-			clickedResearch.transform.GetChild(2).GetComponent<UILabel>().text = this.ResearchPrice(p_type);
-			clickedResearch.transform.GetChild(3).GetComponent<UILabel>().text = ""+p_level;
-			clickedResearch.transform.GetChild(4).GetComponent<UI2DSprite>().width = (int)this.LevelWidth(p_type); 
+			clickedResearch.transform.GetChild(2).GetComponent<UILabel>().text = this.ResearchPrice(research);
+			clickedResearch.transform.GetChild(3).GetComponent<UILabel>().text = ""+level;
+			clickedResearch.transform.GetChild(4).GetComponent<UI2DSprite>().width = (int)this.LevelWidth(research); 
 
 			NGUITools.SetActive(researchNotification,false);
 		}
