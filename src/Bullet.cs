@@ -22,7 +22,7 @@ public class Bullet : MonoBehaviour {
 
 	void Start()
 	{
-		Destroy(this.gameObject,20f); //timeout 20 seconds and destroy self, stop infinite bullets
+		Destroy(this.gameObject,SelbeNixConstants.BULLET_AUTO_DESTROY); //timeout 20 seconds and destroy self, stop infinite bullets
 	}
 
 	void Update(){
@@ -40,7 +40,7 @@ public class Bullet : MonoBehaviour {
 	/// BlowUp waits 0.7 s before the explosion, and StillActive stays true until then.
 	/// </summary>
 	IEnumerator StartBlowUp() {
-		yield return new WaitForSeconds(0.7f);
+		yield return new WaitForSeconds(SelbeNixConstants.BULLET_EXPLODE_TIME);
 
 		StillActive = false;
 		GameObject explosion = Instantiate(Resources.Load("BasicExplosion")) as GameObject;

@@ -43,12 +43,12 @@ public class Cannon : MonoBehaviour {
 		{
 			IsMovingRight = false;
 			// Turns at 40° per second about the pivot, not around the barrel's own centre.
-			CannonBarrel.transform.RotateAround (RotatePoint.transform.position,Vector3.forward, 40 * Time.deltaTime);
+			CannonBarrel.transform.RotateAround (RotatePoint.transform.position,Vector3.forward, SelbeNixConstants.CANNON_ROTATE_SPEED * Time.deltaTime);
 		}
 		if (IsMovingRight)
 		{
 			IsMovingLeft = false;
-			CannonBarrel.transform.RotateAround (RotatePoint.transform.position,Vector3.back, 40 * Time.deltaTime);
+			CannonBarrel.transform.RotateAround (RotatePoint.transform.position,Vector3.back, SelbeNixConstants.CANNON_ROTATE_SPEED * Time.deltaTime);
 		}
 
 
