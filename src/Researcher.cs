@@ -76,17 +76,17 @@ public class Researcher : MonoBehaviour {
 	public void DeleteAll(){
 		foreach(Transform child in this.ResearchGrid.transform)
 		{
-			UnityEngine.Object.Destroy(child.gameObject);
+			Destroy(child.gameObject);
 		}	
 
 		foreach(Transform child2 in this.GetComponent<FetchStrongholds>().BattlesGrid.transform)
 		{
-			UnityEngine.Object.Destroy(child2.gameObject);
+			Destroy(child2.gameObject);
 		}
 
 		foreach(Transform child3 in this.GetComponent<FetchStrongholds>().MatchesGrid.transform)
 		{
-			UnityEngine.Object.Destroy(child3.gameObject);
+			Destroy(child3.gameObject);
 		}
 
 	}
