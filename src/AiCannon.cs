@@ -7,13 +7,14 @@ using UnityEngine;
 public class AiCannon : MonoBehaviour {
 
 	GameObject target;
+	Cannon cannon;
 
 	void Start () {
+		cannon = GetComponent<Cannon>();
 		target = GameObject.Find("UI Root").GetComponent<MasterGUI>().MyCapitalTower;
 	}
 
 	void Update () {
-		Cannon cannon = GetComponent<Cannon>();
 		float dist = Mathf.Abs(transform.position.x - target.transform.position.x);
 		float speed = cannon.ShootVelocityBullet;
 

@@ -8,10 +8,11 @@ public class Health : MonoBehaviour {
 
 	public int TotalHealth = 100;
 	public bool IsOwner;
-	GameObject uiRoot;
+	MasterGUI master;
 
 	void Start () {
-		uiRoot = GameObject.Find("UI Root");
+		GameObject uiRoot = GameObject.Find("UI Root");
+		if(uiRoot != null) master = uiRoot.GetComponent<MasterGUI>();
 	}
 
 	public void DoDamage(int amount) {
@@ -19,11 +20,9 @@ public class Health : MonoBehaviour {
 	}
 
 	void Update () {
-		MasterGUI master = uiRoot == null ? null : uiRoot.GetComponent<MasterGUI>();
-
 		if(master != null && master.MyCapitalTower == gameObject)
 		{
-			uiRoot.GetComponent<PowerBars>().CurrentHealth = TotalHealth;
+			master.GetComponent<PowerBars>().CurrentHealth = TotalHealth;
 		}
 		else if(TotalHealth <= 0 && gameObject.name.Replace("(Clone)", "") != "maintower")
 		{
